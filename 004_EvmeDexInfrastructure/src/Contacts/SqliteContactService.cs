@@ -30,8 +30,8 @@ public sealed class SqliteContactService : IContactService
         // inactive contacts alike.
         query = filter switch
         {
-            ContactActivityFilter.ShowActive => query.Where(x => x.Attivo),
-            ContactActivityFilter.ShowDeactivated => query.Where(x => !x.Attivo),
+            ContactActivityFilter.Attivi => query.Where(x => x.Attivo),
+            ContactActivityFilter.NonAttivi => query.Where(x => !x.Attivo),
             _ => query
         };
         // A null, empty or whitespace-only search applies no text filter at all.

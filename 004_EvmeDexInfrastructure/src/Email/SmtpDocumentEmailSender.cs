@@ -59,7 +59,7 @@ public sealed class SmtpDocumentEmailSender(IAziendaSettingsService settingsServ
         // The flag is set only after SendAsync returns, so a failed send never marks the invoice
         // as emailed. The bulk update skips change tracking and affects zero rows if the id does
         // not match.
-        if (request.Kind == DocumentOutputKind.Invoice)
+        if (request.Kind == DocumentOutputKind.Fattura)
         {
             await using var db = await factory.CreateDbContextAsync(cancellationToken);
             await db.Fatture.Where(x => x.IdFattura == request.EntityId)

@@ -31,7 +31,7 @@ public sealed class SqliteCommercialUsagePolicy : ICommercialUsagePolicy
         var count = documentType switch
         {
             TipoDocumento.Ddt => await db.Ddt.CountAsync(x => x.Numero != null, cancellationToken),
-            TipoDocumento.Fattura => await db.Fatture.CountAsync(x => x.Numero != null && x.Tipo == TipoFattura.Attiva, cancellationToken),
+            TipoDocumento.Fattura => await db.Fatture.CountAsync(x => x.Numero != null && x.Tipo == TipoFattura.Fattura, cancellationToken),
             _ => 0
         };
 

@@ -37,7 +37,7 @@ public sealed class SqliteDocumentHtmlService : IDocumentHtmlService
             Azienda azienda = await EntityFrameworkQueryableExtensions.FirstAsync(Queryable.OrderBy(EntityFrameworkQueryableExtensions.AsNoTracking(db.Azienda), (Azienda x) => x.IdAzienda), cancellationToken);
             switch (kind)
             {
-                case DocumentOutputKind.Quote:
+                case DocumentOutputKind.Preventivo:
                     {
                         Azienda quoteCompany = azienda;
                         // SingleAsync throws when no quote has this id. TipoPagamento is loaded
@@ -51,7 +51,7 @@ public sealed class SqliteDocumentHtmlService : IDocumentHtmlService
                         Ddt ddt = await EntityFrameworkQueryableExtensions.SingleAsync(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.AsNoTracking(db.Ddt), (Ddt x) => x.Righe).Where((Ddt x) => x.IdDdt == id), cancellationToken);
                         return RenderDdt(ddtCompany, ddt);
                     }
-                case DocumentOutputKind.Invoice:
+                case DocumentOutputKind.Fattura:
                     {
                         Azienda invoiceCompany = azienda;
                         // FatturaOrigine is loaded so a credit note can cite the invoice it
@@ -60,7 +60,7 @@ public sealed class SqliteDocumentHtmlService : IDocumentHtmlService
                         Fattura invoice = await EntityFrameworkQueryableExtensions.SingleAsync(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.ThenInclude(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.AsNoTracking(db.Fatture), (Fattura x) => x.Righe), (Fattura x) => x.TipoPagamento), (Fattura x) => x.Scadenze), (Fattura x) => x.Ddt), (FatturaDdt x) => x.Ddt), (Fattura x) => x.FatturaOrigine).Where((Fattura x) => x.IdFattura == id), cancellationToken);
                         return RenderInvoice(invoiceCompany, invoice);
                     }
-                case DocumentOutputKind.CustomerStatement:
+                case DocumentOutputKind.SituazioneCliente:
                     {
                         Azienda statementCompany = azienda;
                         // Statements come from the receivables service rather than this context,
@@ -99,7 +99,7 @@ public sealed class SqliteDocumentHtmlService : IDocumentHtmlService
         // culture's separators, and a missing payment type prints as an empty string.
         parts[6] = $"<section><b>Validità:</b> {d.DataValidita:dd/MM/yyyy}<br><b>Pagamento:</b> {H(d.TipoPagamento?.Descrizione)}<br><b>Condizioni:</b> {Nl(d.CondizioniCommerciali)}<br><b>Note:</b> {Nl(d.Note)}</section>";
         string body = string.Concat(parts);
-        return new RenderedDocument("Preventivo " + number, "Preventivo_" + Safe(number) + ".pdf", Page(body), d.ClienteSnapshot.Email, DocumentOutputKind.Quote, d.IdPreventivo);
+        return new RenderedDocument("Preventivo " + number, "Preventivo_" + Safe(number) + ".pdf", Page(body), d.ClienteSnapshot.Email, DocumentOutputKind.Preventivo, d.IdPreventivo);
     }
 
     private static RenderedDocument RenderDdt(Azienda c, Ddt d)
@@ -134,7 +134,7 @@ public sealed class SqliteDocumentHtmlService : IDocumentHtmlService
         // Here TipoPagamento is read without a null check, unlike in the quote renderer, so an
         // invoice must have a payment type.
         string body = Header(c, title, number, d.Data, d.ClienteSnapshot) + Rows(d.Righe.Select((RigaFattura x) => (x.Descrizione, x.Quantita, x.UnitaMisura, x.PrezzoUnitario, x.ScontoPercentuale, x.AliquotaIva, x.Imponibile, x.Imposta, x.Totale))) + Totals(d.TotaleImponibile, d.TotaleIva, d.Spese, d.Bollo, d.Arrotondamento, d.TotaleDocumento) + $"<section><b>Pagamento:</b> {H(d.TipoPagamento.Descrizione)}<br>{installments}<br><b>Riferimenti:</b> {H(references)}<br><b>IBAN:</b> {H(c.IBAN)}<br><b>Note:</b> {Nl(d.Note)}</section>";
-        return new RenderedDocument((isCreditNote ? "Nota di credito" : "Fattura") + " " + number, filePrefix + "_" + Safe(number) + ".pdf", Page(body), d.ClienteSnapshot.Email, DocumentOutputKind.Invoice, d.IdFattura);
+        return new RenderedDocument((isCreditNote ? "Nota di credito" : "Fattura") + " " + number, filePrefix + "_" + Safe(number) + ".pdf", Page(body), d.ClienteSnapshot.Email, DocumentOutputKind.Fattura, d.IdFattura);
     }
 
     private static RenderedDocument RenderStatement(Azienda c, CustomerStatement s)
@@ -150,7 +150,7 @@ public sealed class SqliteDocumentHtmlService : IDocumentHtmlService
         string body = CompanyHeader(c) + $"<h1>Situazione cliente</h1><h2>{H(s.Cliente)}</h2><table><thead><tr><th>Tipo</th><th>Numero</th><th>Scadenza</th><th>Importo</th><th>Pagato</th><th>Residuo</th><th>Stato</th></tr></thead><tbody>{stringBuilder}</tbody></table>" + $"<div class='totals'><b>Fatturato {Money(s.Summary.TotaleFatturato)}</b><br>Pagato {Money(s.Summary.TotalePagato)}<br>Residuo {Money(s.Summary.TotaleResiduo)}<br>Scaduto {Money(s.Summary.TotaleScaduto)}</div>";
         // A statement has no recipient address and uses 0 as its id. The file name comes from the
         // customer name with characters invalid in file names replaced.
-        return new RenderedDocument("Situazione " + s.Cliente, "Situazione_" + Safe(s.Cliente) + ".pdf", Page(body), null, DocumentOutputKind.CustomerStatement, 0);
+        return new RenderedDocument("Situazione " + s.Cliente, "Situazione_" + Safe(s.Cliente) + ".pdf", Page(body), null, DocumentOutputKind.SituazioneCliente, 0);
     }
 
     private static string Header(Azienda c, string type, string number, System.DateTime date, ClienteSnapshot customer)

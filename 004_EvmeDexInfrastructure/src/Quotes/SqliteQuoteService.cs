@@ -133,7 +133,7 @@ public sealed class SqliteQuoteService : IQuoteService
                 ?? throw new InvalidOperationException("Preventivo non trovato.");
 
             // Converted and cancelled quotes are frozen. Any other state can still be edited.
-            if (entity.Stato is StatoPreventivo.Converted or StatoPreventivo.Cancelled)
+            if (entity.Stato is StatoPreventivo.Convertito or StatoPreventivo.Annullato)
             {
                 throw new InvalidOperationException("Il preventivo non è più modificabile.");
             }
@@ -149,7 +149,7 @@ public sealed class SqliteQuoteService : IQuoteService
 
         // A number is issued only once, when the quote first leaves Draft. A numbered quote keeps
         // its number even if set back to Draft, and a quote saved as Draft never consumes one.
-        if (!entity.Numero.HasValue && entity.Stato != StatoPreventivo.Draft)
+        if (!entity.Numero.HasValue && entity.Stato != StatoPreventivo.Bozza)
         {
             entity.Numero = await NextNumberAsync(context, entity.IdArchivio, TipoDocumento.Preventivo, entity.Sezionale, cancellationToken);
         }
@@ -177,7 +177,7 @@ public sealed class SqliteQuoteService : IQuoteService
             .SingleOrDefaultAsync(x => x.IdPreventivo == id, cancellationToken)
             ?? throw new InvalidOperationException("Preventivo non trovato.");
 
-        if (entity.Stato != StatoPreventivo.Draft || entity.DdtGenerati.Count > 0 || entity.FattureGenerate.Count > 0)
+        if (entity.Stato != StatoPreventivo.Bozza || entity.DdtGenerati.Count > 0 || entity.FattureGenerate.Count > 0)
         {
             throw new InvalidOperationException("È possibile eliminare soltanto una bozza senza documenti collegati.");
         }
@@ -198,7 +198,7 @@ public sealed class SqliteQuoteService : IQuoteService
 
         source.IdPreventivo = 0;
         source.Numero = null;
-        source.Stato = StatoPreventivo.Draft;
+        source.Stato = StatoPreventivo.Bozza;
         source.Data = DateTime.Today;
         source.DataValidita = DateTime.Today.AddDays(30);
 
@@ -227,14 +227,14 @@ public sealed class SqliteQuoteService : IQuoteService
             .SingleOrDefaultAsync(x => x.IdPreventivo == id, cancellationToken)
             ?? throw new InvalidOperationException("Preventivo non trovato.");
 
-        if (source.Stato != StatoPreventivo.Accepted)
+        if (source.Stato != StatoPreventivo.Accettato)
         {
             throw new InvalidOperationException("Solo un preventivo accettato può essere convertito.");
         }
 
         // Cancelled delivery notes do not block a new conversion. Any other linked delivery note
         // does.
-        if (source.DdtGenerati.Any(x => x.Stato != StatoDdt.Cancelled))
+        if (source.DdtGenerati.Any(x => x.Stato != StatoDdt.Annullato))
         {
             throw new InvalidOperationException("Esiste già un DDT collegato al preventivo.");
         }
@@ -247,7 +247,7 @@ public sealed class SqliteQuoteService : IQuoteService
             IdContatto = source.IdContatto,
             IdPreventivoOrigine = source.IdPreventivo,
             Data = DateTime.Today,
-            Stato = StatoDdt.Draft,
+            Stato = StatoDdt.Bozza,
             Note = source.Note,
             ClienteSnapshot = CopySnapshot(source.ClienteSnapshot),
             IndirizzoDestinazione = source.ClienteSnapshot.Indirizzo,
@@ -292,7 +292,7 @@ public sealed class SqliteQuoteService : IQuoteService
             .SingleOrDefaultAsync(x => x.IdPreventivo == id, cancellationToken)
             ?? throw new InvalidOperationException("Preventivo non trovato.");
 
-        if (source.Stato != StatoPreventivo.Accepted)
+        if (source.Stato != StatoPreventivo.Accettato)
         {
             throw new InvalidOperationException("Solo un preventivo accettato può essere convertito.");
         }

@@ -29,10 +29,10 @@ public sealed class SqliteReceivableService(IDbContextFactory<EvmeDexDbContext> 
         // the other summary figures.
         var activePayments = loaded.SelectMany(x => x.Allocazioni).Where(x => !x.Pagamento.Annullato).Sum(x => x.Importo);
         var summary = new ReceivableSummary(
-            items.Where(x => x.Stato != StatoScadenza.NonRegistrata).Sum(x => x.Residuo),
+            items.Where(x => x.Stato != StatoScadenza.Annullata).Sum(x => x.Residuo),
             items.Where(x => x.Stato == StatoScadenza.Scaduta && x.Residuo > 0).Sum(x => x.Residuo),
             activePayments,
-            items.Count(x => x.Residuo != 0 && x.Stato != StatoScadenza.NonRegistrata),
+            items.Count(x => x.Residuo != 0 && x.Stato != StatoScadenza.Annullata),
             items.Count(x => x.Stato == StatoScadenza.Scaduta));
         return new ReceivableSearchResult(items, summary);
     }
@@ -46,7 +46,7 @@ public sealed class SqliteReceivableService(IDbContextFactory<EvmeDexDbContext> 
         await using var transaction = await db.Database.BeginTransactionAsync(cancellationToken);
         var due = await db.Scadenze.Include(x => x.Fattura).Include(x => x.Allocazioni).ThenInclude(x => x.Pagamento)
             .SingleOrDefaultAsync(x => x.IdScadenza == dto.IdScadenza, cancellationToken) ?? throw new InvalidOperationException("Scadenza non trovata.");
-        if (due.Stato == StatoScadenza.NonRegistrata || due.Fattura.Stato != StatoFattura.Registrata) throw new InvalidOperationException("Non è possibile registrare pagamenti su questa scadenza.");
+        if (due.Stato == StatoScadenza.Annullata || due.Fattura.Stato != StatoFattura.Emessa) throw new InvalidOperationException("Non è possibile registrare pagamenti su questa scadenza.");
         // When editing, the payment's own current allocation is left out, so its old amount does
         // not count against the new one. Example: amount 100, another payment 30, this one 50
         // being changed to 70: available is 70, accepted.
@@ -143,7 +143,7 @@ public sealed class SqliteReceivableService(IDbContextFactory<EvmeDexDbContext> 
             .ToList();
         // Invoices are deduplicated because each instalment carries its invoice, and only
         // registered invoices count toward the invoiced total.
-        var totalInvoiced = loaded.Select(x => x.Fattura).DistinctBy(x => x.IdFattura).Where(x => x.Stato == StatoFattura.Registrata).Sum(x => x.TotaleDocumento);
+        var totalInvoiced = loaded.Select(x => x.Fattura).DistinctBy(x => x.IdFattura).Where(x => x.Stato == StatoFattura.Emessa).Sum(x => x.TotaleDocumento);
         var paidPayments = payments.Where(x => !x.Annullato).Sum(x => x.Importo);
         return new CustomerStatement(customerName, new CustomerStatementSummary(totalInvoiced, paidPayments, items.Sum(x => x.Residuo), items.Where(x => x.Stato == StatoScadenza.Scaduta).Sum(x => x.Residuo)), items, payments);
     }
@@ -157,11 +157,11 @@ public sealed class SqliteReceivableService(IDbContextFactory<EvmeDexDbContext> 
         var residue = x.Importo < 0 ? x.Importo : Math.Max(0, x.Importo - activePaid);
         // The displayed state is recomputed from dates and active allocations instead of trusting
         // the stored one, because "overdue" depends on today. Order matters: paid-off wins over
-        // overdue, and overdue wins over partial. Only NonRegistrata is taken from storage.
-        var state = x.Stato == StatoScadenza.NonRegistrata ? StatoScadenza.NonRegistrata :
-            x.Importo < 0 ? StatoScadenza.DaIncassare :
-            residue == 0 ? StatoScadenza.Incassata : x.DataScadenza.Date < DateTime.Today ? StatoScadenza.Scaduta :
-            activePaid > 0 ? StatoScadenza.Parziale : StatoScadenza.DaIncassare;
+        // overdue, and overdue wins over partial. Only Annullata is taken from storage.
+        var state = x.Stato == StatoScadenza.Annullata ? StatoScadenza.Annullata :
+            x.Importo < 0 ? StatoScadenza.Aperta :
+            residue == 0 ? StatoScadenza.Pagata : x.DataScadenza.Date < DateTime.Today ? StatoScadenza.Scaduta :
+            activePaid > 0 ? StatoScadenza.ParzialmentePagata : StatoScadenza.Aperta;
         // Example: due on the 1st, today the 11th, residue 50, gives 10 overdue days; a fully paid
         // or not-yet-due instalment gives 0.
         var overdueDays = residue > 0 && x.DataScadenza.Date < DateTime.Today ? (DateTime.Today - x.DataScadenza.Date).Days : 0;
@@ -169,5 +169,5 @@ public sealed class SqliteReceivableService(IDbContextFactory<EvmeDexDbContext> 
             x.Fattura.Tipo, x.Fattura.Numero, x.Fattura.Data, x.NumeroRata, x.NumeroRate, x.DataScadenza, x.Importo, activePaid, residue, overdueDays, state);
     }
     private static StatoScadenza CalculateStoredState(decimal amount, decimal paid)
-        => paid <= 0 ? StatoScadenza.DaIncassare : paid < amount ? StatoScadenza.Parziale : StatoScadenza.Incassata;
+        => paid <= 0 ? StatoScadenza.Aperta : paid < amount ? StatoScadenza.ParzialmentePagata : StatoScadenza.Pagata;
 }

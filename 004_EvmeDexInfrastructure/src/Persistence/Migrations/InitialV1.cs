@@ -8,6 +8,7 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
     /// <inheritdoc />
     public partial class InitialV1 : Migration
     {
+        protected override void Up(MigrationBuilder migrationBuilder) { }
         /// <inheritdoc />
         protected override void Down(MigrationBuilder migrationBuilder)
         {
