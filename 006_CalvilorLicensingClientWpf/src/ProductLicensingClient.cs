@@ -158,13 +158,13 @@ public sealed class ProductLicensingClient
     internal static string GetValidationMessage(LicenseValidationResult result) => result.Status switch
     {
         LicenseStatus.Missing => "Licenza non ancora installata.",
-        LicenseStatus.InvalidFormat => "Il file licenza non è valido.",
-        LicenseStatus.ProductMismatch => "La licenza appartiene a un altro prodotto.",
-        LicenseStatus.MachineMismatch => "La licenza appartiene a un'altra macchina o unità.",
+        LicenseStatus.Malformed => "Il file licenza non è valido.",
+        LicenseStatus.WrongProduct => "La licenza appartiene a un altro prodotto.",
+        LicenseStatus.WrongMachine => "La licenza appartiene a un'altra macchina o unità.",
         LicenseStatus.NotYetValid => "La licenza non è ancora valida.",
         LicenseStatus.Expired => "La licenza è scaduta.",
-        LicenseStatus.ClockTampered => "È stata rilevata una modifica anomala dell'orologio.",
-        LicenseStatus.UnknownPublicKey => "La licenza usa una chiave pubblica non riconosciuta.",
+        LicenseStatus.ClockRollback => "È stata rilevata una modifica anomala dell'orologio.",
+        LicenseStatus.UnknownKey => "La licenza usa una chiave pubblica non riconosciuta.",
         LicenseStatus.InvalidSignature => "La firma della licenza non è valida.",
         _ => result.Detail ?? "Licenza non valida."
     };
