@@ -10,7 +10,7 @@ public sealed class VatRateDto
 
     public decimal Percentuale { get; set; }
 
-    public string Natura { get; set; }
+    public string? Natura { get; set; }
 
     /// <summary>
     /// New entries default to "I"; an empty or other code is kept as given.

@@ -14,7 +14,7 @@ public sealed class AliquotaIva
 
     public decimal Percentuale { get; set; }
 
-    public string Natura { get; set; } = null!;
+    public string? Natura { get; set; }
 
     /// <summary>
     /// New rates default to "I" unless set otherwise.

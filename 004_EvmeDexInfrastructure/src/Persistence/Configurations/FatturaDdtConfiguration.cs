@@ -17,12 +17,12 @@ internal sealed class FatturaDdtConfiguration : IEntityTypeConfiguration<Fattura
         builder.HasKey(x => new { x.IdFattura, x.IdDdt })
             .HasName("PK_TbFattureDdt");
 
-        // Cascade removes the links with the invoice, but Restrict on the delivery-note side
-        // blocks deleting an invoiced delivery note.
+        // Restrict on both sides: the links are removed before their invoice is deleted, and an
+        // invoiced delivery note cannot be deleted.
         builder.HasOne(x => x.Fattura)
             .WithMany(x => x.Ddt)
             .HasForeignKey(x => x.IdFattura)
-            .OnDelete(DeleteBehavior.Cascade);
+            .OnDelete(DeleteBehavior.Restrict);
 
         builder.HasOne(x => x.Ddt)
             .WithMany(x => x.Fatture)

@@ -30,8 +30,8 @@ internal sealed class ScadenzaConfiguration : IEntityTypeConfiguration<Scadenza>
         builder.Property(x => x.Note)
             .HasMaxLength(1000);
 
-        // Restrict: an invoice with due dates cannot be deleted, even though its lines and
-        // delivery-note links would cascade.
+        // Restrict: an invoice with due dates cannot be deleted, even though its lines would
+        // cascade.
         builder.HasOne(x => x.Fattura)
             .WithMany(x => x.Scadenze)
             .HasForeignKey(x => x.IdFattura)

@@ -548,8 +548,8 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                 nullable: false,
                 defaultValue: 0);
 
-            // One row per archive, document type and series holds the last number and year issued,
-            // so the next number can be derived from it.
+            // One row per archive, document type and series holds the last number issued, so the
+            // next number can be derived from it; Versione changes on every update of the row.
             migrationBuilder.CreateTable(
                 name: "TbNumeratoriDocumento",
                 columns: table => new
@@ -559,8 +559,8 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                     IdArchivio = table.Column<int>(type: "INTEGER", nullable: false),
                     TipoDocumento = table.Column<int>(type: "INTEGER", nullable: false),
                     Sezionale = table.Column<string>(type: "TEXT", maxLength: 10, nullable: false),
-                    AnnoUltimaEmissione = table.Column<int>(type: "INTEGER", nullable: false),
-                    ProgressivoUltimaEmissione = table.Column<int>(type: "INTEGER", nullable: false)
+                    UltimoNumero = table.Column<int>(type: "INTEGER", nullable: false),
+                    Versione = table.Column<int>(type: "INTEGER", nullable: false)
                 },
                 constraints: table =>
                 {
@@ -575,7 +575,7 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                         onDelete: ReferentialAction.Restrict);
                 });
 
-            // Splits one payment across instalments, with ImportoCentesimi holding the share given
+            // Splits one payment across instalments, with Importo holding the share given
             // to each instalment in cents.
             migrationBuilder.CreateTable(
                 name: "TbPagamentiAllocazioni",
@@ -585,7 +585,7 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                         .Annotation("Sqlite:Autoincrement", true),
                     IdPagamento = table.Column<int>(type: "INTEGER", nullable: false),
                     IdScadenza = table.Column<int>(type: "INTEGER", nullable: false),
-                    ImportoCentesimi = table.Column<long>(type: "INTEGER", nullable: false)
+                    Importo = table.Column<long>(type: "INTEGER", nullable: false)
                 },
                 constraints: table =>
                 {
@@ -608,7 +608,7 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                 });
 
             // Payment terms: number of instalments, days to the first one and between them, with
-            // end-of-month and fixed-day options. Codice is unique.
+            // end-of-month option and due-date calculation type. Codice is unique.
             migrationBuilder.CreateTable(
                 name: "TbTipiPagamento",
                 columns: table => new
@@ -617,15 +617,15 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                         .Annotation("Sqlite:Autoincrement", true),
                     Codice = table.Column<string>(type: "TEXT", maxLength: 20, nullable: false),
                     Descrizione = table.Column<string>(type: "TEXT", maxLength: 150, nullable: false),
-                    PagamentoImmediato = table.Column<bool>(type: "INTEGER", nullable: false),
                     NumeroRate = table.Column<int>(type: "INTEGER", nullable: false),
-                    GiorniPrimaRata = table.Column<int>(type: "INTEGER", nullable: false),
-                    GiorniTraRate = table.Column<int>(type: "INTEGER", nullable: false),
+                    GiorniPrimaScadenza = table.Column<int>(type: "INTEGER", nullable: false),
+                    PeriodicitaRateGiorni = table.Column<int>(type: "INTEGER", nullable: false),
                     FineMese = table.Column<bool>(type: "INTEGER", nullable: false),
-                    GiornoFisso = table.Column<int>(type: "INTEGER", nullable: false),
-                    ModalitaPagamento = table.Column<string>(type: "TEXT", maxLength: 10, nullable: true),
+                    TipoCalcoloScadenza = table.Column<int>(type: "INTEGER", nullable: false),
+                    CodicePagamentoFatturaElettronica = table.Column<string>(type: "TEXT", maxLength: 10, nullable: true),
                     Note = table.Column<string>(type: "TEXT", maxLength: 1000, nullable: true),
-                    Attivo = table.Column<bool>(type: "INTEGER", nullable: false)
+                    Attivo = table.Column<bool>(type: "INTEGER", nullable: false),
+                    Predefinito = table.Column<bool>(type: "INTEGER", nullable: false)
                 },
                 constraints: table =>
                 {
@@ -643,12 +643,12 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                     IdArchivio = table.Column<int>(type: "INTEGER", nullable: false),
                     IdContatto = table.Column<int>(type: "INTEGER", nullable: false),
                     Numero = table.Column<int>(type: "INTEGER", nullable: true),
-                    Anno = table.Column<int>(type: "INTEGER", nullable: true),
                     Sezionale = table.Column<string>(type: "TEXT", maxLength: 10, nullable: false),
                     Data = table.Column<DateTime>(type: "TEXT", nullable: false),
-                    ValidoFinoAl = table.Column<DateTime>(type: "TEXT", nullable: false),
-                    RiferimentoOrdine = table.Column<string>(type: "TEXT", maxLength: 500, nullable: true),
-                    IdTipoPagamento = table.Column<int>(type: "INTEGER", nullable: false),
+                    DataValidita = table.Column<DateTime>(type: "TEXT", nullable: false),
+                    Oggetto = table.Column<string>(type: "TEXT", maxLength: 500, nullable: true),
+                    Stato = table.Column<int>(type: "INTEGER", nullable: false),
+                    IdTipoPagamento = table.Column<int>(type: "INTEGER", nullable: true),
                     ScontoGlobalePercentuale = table.Column<long>(type: "INTEGER", nullable: false),
                     Spese = table.Column<long>(type: "INTEGER", nullable: false),
                     Arrotondamento = table.Column<long>(type: "INTEGER", nullable: false),
@@ -656,9 +656,9 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                     TotaleSconti = table.Column<long>(type: "INTEGER", nullable: false),
                     TotaleImponibile = table.Column<long>(type: "INTEGER", nullable: false),
                     TotaleIva = table.Column<long>(type: "INTEGER", nullable: false),
-                    Totale = table.Column<long>(type: "INTEGER", nullable: false),
-                    Causale = table.Column<string>(type: "TEXT", maxLength: 2000, nullable: true),
-                    Note = table.Column<string>(type: "TEXT", maxLength: 4000, nullable: true),
+                    TotaleDocumento = table.Column<long>(type: "INTEGER", nullable: false),
+                    Note = table.Column<string>(type: "TEXT", maxLength: 2000, nullable: true),
+                    CondizioniCommerciali = table.Column<string>(type: "TEXT", maxLength: 4000, nullable: true),
                     ClienteRagioneSociale = table.Column<string>(type: "TEXT", maxLength: 200, nullable: false),
                     ClienteNome = table.Column<string>(type: "TEXT", maxLength: 100, nullable: true),
                     ClienteCognome = table.Column<string>(type: "TEXT", maxLength: 100, nullable: true),
@@ -711,13 +711,13 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                     Descrizione = table.Column<string>(type: "TEXT", maxLength: 2000, nullable: false),
                     Quantita = table.Column<long>(type: "INTEGER", nullable: false),
                     UnitaMisura = table.Column<string>(type: "TEXT", maxLength: 10, nullable: true),
-                    PrezzoUnitarioCentesimi = table.Column<long>(type: "INTEGER", nullable: false),
+                    PrezzoUnitario = table.Column<long>(type: "INTEGER", nullable: false),
                     AliquotaIva = table.Column<long>(type: "INTEGER", nullable: false),
                     ScontoPercentuale = table.Column<long>(type: "INTEGER", nullable: false),
                     NaturaIva = table.Column<string>(type: "TEXT", maxLength: 10, nullable: true),
-                    ImponibileCentesimi = table.Column<long>(type: "INTEGER", nullable: false),
-                    IvaCentesimi = table.Column<long>(type: "INTEGER", nullable: false),
-                    TotaleCentesimi = table.Column<long>(type: "INTEGER", nullable: false)
+                    Imponibile = table.Column<long>(type: "INTEGER", nullable: false),
+                    Imposta = table.Column<long>(type: "INTEGER", nullable: false),
+                    Totale = table.Column<long>(type: "INTEGER", nullable: false)
                 },
                 constraints: table =>
                 {

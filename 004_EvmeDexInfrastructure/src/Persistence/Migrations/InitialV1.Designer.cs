@@ -9,6 +9,8 @@ using Microsoft.EntityFrameworkCore.Storage.ValueConversion;
 
 namespace EvmeDex.Infrastructure.Persistence.Migrations
 {
+    [DbContext(typeof(EvmeDexDbContext))]
+    [Migration("20260721210832_InitialV1")]
     public partial class InitialV1 : Migration
     {
         protected override void BuildTargetModel(ModelBuilder modelBuilder)
