@@ -105,10 +105,10 @@ public sealed class ContactsViewModel : ObservableObject
         // The service decides whether to delete or deactivate, so the prompt names both outcomes.
         if (SelectedContact is null || !_dialogs.Confirm($"Eliminare o disattivare '{SelectedContact.RagioneSociale}'?", "Contatti")) return;
         var result = await _service.DeleteOrDeactivateAsync(SelectedContact.IdContatto);
+        await RefreshAsync();
         // Any result other than Deleted is reported as deactivation because the contact is still
         // referenced by documents.
         StatusMessage = result == ContactDeleteResult.Deleted ? "Contatto eliminato" : "Contatto utilizzato nei documenti: è stato disattivato";
-        await RefreshAsync();
     }
 
     private async Task ShowStatementAsync()

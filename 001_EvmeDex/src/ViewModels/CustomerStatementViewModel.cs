@@ -26,7 +26,7 @@ public sealed class CustomerStatementViewModel : ObservableObject
         // The preview reads the ids stored by InitializeAsync; used before that, it passes zero
         // for both.
         PreviewCommand = new AsyncRelayCommand(async () =>
-            await preview.ShowAsync(DocumentOutputKind.CustomerStatement, contactId, archiveId));
+            await preview.ShowAsync(DocumentOutputKind.SituazioneCliente, contactId, archiveId));
     }
 
     public async Task InitializeAsync(int contact, int archive)

@@ -32,10 +32,10 @@ public sealed class InvoicesViewModel : ObservableObject
         NewCommand = new(() => EditAsync(null), () => archive > 0, ShowError);
         // Only ordinary drafts are editable or issuable; issued documents and credit notes are
         // read-only here.
-        EditCommand = new(() => EditAsync(Selected?.IdFattura), () => Selected is { Stato: StatoFattura.Bozza, Tipo: TipoFattura.Ordinaria }, ShowError);
-        IssueCommand = new(IssueAsync, () => Selected is { Stato: StatoFattura.Bozza, Tipo: TipoFattura.Ordinaria }, ShowError);
+        EditCommand = new(() => EditAsync(Selected?.IdFattura), () => Selected is { Stato: StatoFattura.Bozza, Tipo: TipoFattura.Fattura }, ShowError);
+        IssueCommand = new(IssueAsync, () => Selected is { Stato: StatoFattura.Bozza, Tipo: TipoFattura.Fattura }, ShowError);
         DeleteCommand = new(DeleteAsync, () => Selected is not null, ShowError);
-        CreateCreditNoteCommand = new(CreateCreditNoteAsync, () => Selected is { Stato: StatoFattura.Emessa, Tipo: TipoFattura.Ordinaria, HaNotaCreditoAttiva: false }, ShowError);
+        CreateCreditNoteCommand = new(CreateCreditNoteAsync, () => Selected is { Stato: StatoFattura.Emessa, Tipo: TipoFattura.Fattura, HaNotaCreditoAttiva: false }, ShowError);
         PreviewCommand = new(PreviewAsync, () => Selected is not null, ShowError);
         // Any issued document can be exported, credit notes included.
         XmlCommand = new(ExportXmlAsync, () => Selected?.Stato == StatoFattura.Emessa, ShowError);
@@ -104,7 +104,7 @@ public sealed class InvoicesViewModel : ObservableObject
         }
 
         // Un documento emesso non viene cancellato: si genera una nota di credito.
-        if (Selected is { Stato: StatoFattura.Emessa, Tipo: TipoFattura.Ordinaria,
+        if (Selected is { Stato: StatoFattura.Emessa, Tipo: TipoFattura.Fattura,
                           HaNotaCreditoAttiva: false } &&
             dialogs.Confirm("Questo documento non può essere eliminato perché è stato emesso. " +
                             "Genero la nota di credito?", "Fatture"))
@@ -115,7 +115,7 @@ public sealed class InvoicesViewModel : ObservableObject
 
         // Reached only when the credit note branch did not run: the warning shows for documents
         // that can never be credited, while a declined confirmation ends silently.
-        if (Selected is not { Stato: StatoFattura.Emessa, Tipo: TipoFattura.Ordinaria,
+        if (Selected is not { Stato: StatoFattura.Emessa, Tipo: TipoFattura.Fattura,
                               HaNotaCreditoAttiva: false })
         {
             dialogs.ShowWarning("Questo documento non può essere eliminato.", "Fatture");
@@ -140,14 +140,14 @@ public sealed class InvoicesViewModel : ObservableObject
         StatusMessage = $"Nota di credito emessa (ID {id})";
     }
 
-    private async Task PreviewAsync() { if (Selected is not null) await preview.ShowAsync(DocumentOutputKind.Invoice, Selected.IdFattura); }
+    private async Task PreviewAsync() { if (Selected is not null) await preview.ShowAsync(DocumentOutputKind.Fattura, Selected.IdFattura); }
 
     private async Task ExportXmlAsync()
     {
         if (Selected is null) return;
         var path = await xml.ExportAsync(Selected.IdFattura, Selected.Numero, Selected.Data);
         // A null path means nothing was saved, so there is no message and no refresh.
-        if (path is not null) { StatusMessage = "XML salvato: " + path; await RefreshAsync(); }
+        if (path is not null) { await RefreshAsync(); StatusMessage = "XML salvato: " + path; }
     }
 
     /// <summary>

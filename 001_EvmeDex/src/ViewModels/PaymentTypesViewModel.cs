@@ -105,7 +105,7 @@ public sealed class PaymentTypesViewModel : ObservableObject
         Attivo = true,
         NumeroRate = 1,
         PeriodicitaRateGiorni = 30,
-        TipoCalcoloScadenza = TipoCalcoloScadenza.AllaData
+        TipoCalcoloScadenza = TipoCalcoloScadenza.GiorniDaDataDocumento
     };
 
     /// <summary>

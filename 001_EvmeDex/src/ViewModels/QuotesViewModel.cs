@@ -177,7 +177,7 @@ public sealed class QuotesViewModel : ObservableObject {
 
     private async Task PreviewAsync() {
         if (Selected is not null) {
-            await _preview.ShowAsync(DocumentOutputKind.QuotePdf, Selected.IdPreventivo);
+            await _preview.ShowAsync(DocumentOutputKind.Preventivo, Selected.IdPreventivo);
         }
     }
 

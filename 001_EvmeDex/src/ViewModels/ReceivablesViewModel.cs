@@ -25,7 +25,7 @@ public sealed class ReceivablesViewModel : ObservableObject
     {
         _service = service;
         _contacts=contacts; _editor=editor; _dialogs=dialogs; _statementWindow=statementWindow;
-        RefreshCommand = new AsyncRelayCommand(RefreshAsync, exceptionHandler: ShowError);
+        RefreshCommand = new AsyncRelayCommand(RefreshAsync, error: ShowError);
         // Enabled only while the selected receivable still has a positive residual and is not
         // already marked paid.
         RegisterPaymentCommand = new AsyncRelayCommand(RegisterPaymentAsync, () => Selected is { Residuo: > 0 } && Selected.Stato != StatoScadenza.Pagata, ShowError);

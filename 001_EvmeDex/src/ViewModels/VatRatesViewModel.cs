@@ -11,7 +11,7 @@ public sealed class VatRatesViewModel:ObservableObject
 {
  private readonly IVatRateService service;private readonly IUserDialogService dialogs;private VatRateDto? selected;
  public ObservableCollection<VatRateDto> Items{get;}=[];
- public VatRatesViewModel(IVatRateService service,IUserDialogService dialogs){this.service=service;this.dialogs=dialogs;NewCommand=new RelayCommand(New);SaveCommand=new AsyncRelayCommand(Save,exceptionHandler:Error);DeleteCommand=new AsyncRelayCommand(Delete,()=>Selected!=null);}
+ public VatRatesViewModel(IVatRateService service,IUserDialogService dialogs){this.service=service;this.dialogs=dialogs;NewCommand=new RelayCommand(New);SaveCommand=new AsyncRelayCommand(Save,error:Error);DeleteCommand=new AsyncRelayCommand(Delete,()=>Selected!=null);}
  public VatRateDto? Selected{get=>selected;set{if(SetProperty(ref selected,value))DeleteCommand.NotifyCanExecuteChanged();}}
  public RelayCommand NewCommand{get;}public AsyncRelayCommand SaveCommand{get;}public AsyncRelayCommand DeleteCommand{get;}
  public async Task InitializeAsync(System.Threading.CancellationToken ct=default){Items.Clear();foreach(var i in await service.GetAllAsync(true,ct))Items.Add(i);Selected=Items.FirstOrDefault();DeleteCommand.NotifyCanExecuteChanged();}

@@ -16,9 +16,10 @@ public enum ContactDeleteResult
 public interface IContactService
 {
     /// <summary>
-    /// The filter selects by active flag: Attivi, NonAttivi, or Tutti for both.
+    /// The filter selects by active flag: Attivi, NonAttivi, or Tutti for both; with no arguments
+    /// every active contact is listed, as the pickers need.
     /// </summary>
-    Task<IReadOnlyList<ContactListItem>> SearchAsync(string search, ContactActivityFilter filter, CancellationToken cancellationToken = default);
+    Task<IReadOnlyList<ContactListItem>> SearchAsync(string search = "", ContactActivityFilter filter = ContactActivityFilter.Attivi, CancellationToken cancellationToken = default);
     Task<ContactEditDto> GetAsync(int id, CancellationToken cancellationToken = default);
     Task<ContactEditDto> SaveAsync(ContactEditDto contact, CancellationToken cancellationToken = default);
     /// <summary>

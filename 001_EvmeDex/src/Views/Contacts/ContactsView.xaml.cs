@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace EvmeDex.Views.Contacts
+{
+    public partial class ContactsView : UserControl
+    {
+        public ContactsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace EvmeDex.Views.DeliveryNotes
+{
+    public partial class DeliveryNotesView : UserControl
+    {
+        public DeliveryNotesView()
+        {
+            InitializeComponent();
+        }
+    }
+}

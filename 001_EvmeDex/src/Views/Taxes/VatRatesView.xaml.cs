@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace EvmeDex.Views.Taxes
+{
+    public partial class VatRatesView : UserControl
+    {
+        public VatRatesView()
+        {
+            InitializeComponent();
+        }
+    }
+}
