@@ -13,6 +13,7 @@ using EvmeDex.Domain.Enums;
 using EvmeDex.Infrastructure.Persistence;
 using EvmeDex.Services;
 using EvmeDex.Services.Application;
+using EvmeDex.Tests.Infrastructure;
 using EvmeDex.Stubs.Dpapi;
 using EvmeDex.ViewModels;
 using Microsoft.Data.Sqlite;
@@ -37,20 +38,9 @@ public sealed class ProgramTests : IAsyncLifetime
 
     public async Task InitializeAsync()
     {
-        var services = new ServiceCollection().AddEvmeDex();
-        var program = services.Last(x => x.ServiceType == typeof(LicensingProductOptions)).ImplementationFactory!;
-        services.AddSingleton(provider =>
-        {
-            var o = (LicensingProductOptions)program(provider);
-            return new LicensingProductOptions { ProductId = o.ProductId, ProductName = o.ProductName, ProductVersion = o.ProductVersion, PublicKeys = o.PublicKeys,
-                DemoDocumentLimit = o.DemoDocumentLimit, CompanyDetailsProvider = o.CompanyDetailsProvider, LicenseDirectory = Path.Combine(_dir, "Licenza") };
-        });
-        services.AddSingleton(new DatabaseSettings(Path.Combine(_dir, "EvmeDexDB.db")));
-        services.AddSingleton<ICredentialProtector, StandInCredentialProtector>();
-        services.AddSingleton<IUserPreferencesService>(new UserPreferencesService(PreferencesPath));
-        services.AddSingleton<IUserDialogService>(_dialogs);
-        _services = services.BuildServiceProvider(new ServiceProviderOptions { ValidateOnBuild = true });
-        await Get<DatabaseInitializer>().InitializeAsync();
+        _services = await TestDatabase.CreateServicesAsync(services => services
+            .AddSingleton<IUserPreferencesService>(new UserPreferencesService(PreferencesPath))
+            .AddSingleton<IUserDialogService>(_dialogs));
         _archive = (await Get<IArchiveService>().GetAvailableAsync()).Single().IdArchivio;
     }
 
@@ -72,7 +62,7 @@ public sealed class ProgramTests : IAsyncLifetime
             Assert.NotSame(_services.GetRequiredService(dialog), _services.GetRequiredService(dialog));
         Assert.Same(Get<IProductLicenseStatusProvider>(), Get<IProductLicenseManagementService>());
         Assert.StartsWith("Modalità DEMO", main.LicenseStatus);
-        Assert.True(Directory.Exists(Path.Combine(_dir, "Licenza")));
+        Assert.True(Directory.Exists(Get<ProductLicensingClient>().LicenseDirectory));
         var company = await Get<LicensingProductOptions>().CompanyDetailsProvider!(CancellationToken.None);
         Assert.Equal(("EvmeDex Demo S.r.l.", "01234567890"), (company!.CompanyName, company.VatNumber));
     }
