@@ -1,5 +1,6 @@
 using EvmeDex.Application.Archives;
 using EvmeDex.Application.Company;
+using EvmeDex.Infrastructure;
 using EvmeDex.Infrastructure.Company;
 using EvmeDex.Infrastructure.Persistence;
 using Microsoft.EntityFrameworkCore;
@@ -22,6 +23,27 @@ public sealed class StartAndCompanyTests
         Assert.Equal("EvmeDex Demo S.r.l.", (await db.Azienda.SingleAsync()).RagioneSociale);
         Assert.Equal(3, await db.TipiPagamento.CountAsync());
         Assert.Equal(5, await db.AliquoteIva.CountAsync());
+    }
+
+    [Fact]
+    public async Task Migrated_schema_equals_the_one_the_configurations_describe()
+    {
+        await using var migrated = await TestDatabase.CreateServicesAsync();
+        await using var created = new ServiceCollection().AddEvmeDexInfrastructure()
+            .AddSingleton(new DatabaseSettings(Path.Combine(Directory.CreateTempSubdirectory("evmedex-").FullName, "created.db"))).BuildServiceProvider();
+        await using (var db = created.CreateContext()) await db.Database.EnsureCreatedAsync();
+
+        Assert.Equal(await SchemaAsync(created), await SchemaAsync(migrated));
+    }
+
+    /// <summary>Tables with their columns (name, type, not null, key), indexes and foreign keys; defaults left out.</summary>
+    private static async Task<List<string>> SchemaAsync(IServiceProvider services)
+    {
+        await using var db = services.CreateContext();
+        var sql = "SELECT m.name || ' ' || p.name || ' ' || p.type || ' ' || p.\"notnull\" || ' ' || p.pk AS Value FROM sqlite_master m, pragma_table_info(m.name) p WHERE m.type = 'table' AND m.name NOT LIKE '\\_\\_%' ESCAPE '\\' AND m.name NOT LIKE 'sqlite%' "
+            + "UNION ALL SELECT m.name || ' index ' || i.name || ' ' || i.\"unique\" FROM sqlite_master m, pragma_index_list(m.name) i WHERE m.type = 'table' AND i.origin = 'c' "
+            + "UNION ALL SELECT m.name || ' fk ' || f.\"from\" || ' ' || f.\"table\" || ' ' || f.\"to\" || ' ' || f.on_delete FROM sqlite_master m, pragma_foreign_key_list(m.name) f WHERE m.type = 'table'";
+        return (await db.Database.SqlQueryRaw<string>(sql).ToListAsync()).Order().ToList();
     }
 
     [Fact]
