@@ -1,4 +1,6 @@
+using System.Globalization;
 using System.Windows;
+using System.Windows.Markup;
 using EvmeDex.Infrastructure.Persistence;
 using EvmeDex.Services.Application;
 using EvmeDex.ViewModels;
@@ -18,6 +20,9 @@ namespace EvmeDex
         protected override async void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+            // Bindings read and show numbers and dates in the user's culture ("12,50"), not en-US.
+            FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement),
+                new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag)));
             var services = new ServiceCollection().AddEvmeDex().BuildServiceProvider();
             var log = services.GetRequiredService<IApplicationLog>();
             var dialogs = services.GetRequiredService<IUserDialogService>();

@@ -74,6 +74,10 @@ public sealed class ContactEditViewModel : ObservableObject
             return;
         }
 
+        // Lists, documents and FatturaPA show RagioneSociale, so a private person is named there.
+        if (Model.TipoSoggetto == TipoSoggetto.PersonaFisica && string.IsNullOrWhiteSpace(Model.RagioneSociale))
+            Model.RagioneSociale = $"{Model.Cognome!.Trim()} {Model.Nome!.Trim()}";
+
         IsBusy = true;
         try
         {

@@ -31,9 +31,9 @@ public sealed record DeliveryNoteListItem(
 {
     /// <summary>
     /// Backing field for the selection flag. The flag lives outside the positional parameters, so
-    /// record equality and the generated ToString never take it into account, and it is not copied
-    /// into the positional constructor of a `with` expression. Two items that differ only in
-    /// selection still compare equal.
+    /// record equality (Equals and GetHashCode below) never takes it into account, though the
+    /// generated ToString shows it, and it is not copied into the positional constructor of a
+    /// `with` expression. Two items that differ only in selection still compare equal.
     /// </summary>
     private bool selezionato;
 
@@ -69,6 +69,17 @@ public sealed record DeliveryNoteListItem(
     /// Evento INotifyPropertyChanged per binding WPF.
     /// </summary>
     public event PropertyChangedEventHandler? PropertyChanged;
+
+    /// <summary>
+    /// Equality over the positional members only: the selection flag and the attached handlers
+    /// change while WPF's selection holds the item, so they must not change its hash.
+    /// </summary>
+    public bool Equals(DeliveryNoteListItem? other) => other is not null && Key.Equals(other.Key);
+
+    public override int GetHashCode() => Key.GetHashCode();
+
+    private (int, int, int?, DateTime, string, string?, string?, StatoDdt, int, int?) Key
+        => (IdDdt, IdContatto, Numero, Data, Cliente, Destinazione, Causale, Stato, FattureCollegate, IdPreventivoOrigine);
 }
 
 /// <summary>

@@ -67,6 +67,8 @@ public sealed class FatturaPaXmlService(IDbContextFactory<EvmeDexDbContext> fact
             string.IsNullOrWhiteSpace(x.UnitaMisura) ? null : new XElement("UnitaMisura", x.UnitaMisura),
             new XElement("PrezzoUnitario", Amount(Fiscal(x.PrezzoUnitario, isCredit))),
             x.ScontoPercentuale > 0 ? new XElement("ScontoMaggiorazione", new XElement("Tipo", "SC"), new XElement("Percentuale", Qty(x.ScontoPercentuale))) : null,
+            // Imponibile includes the document's global discount, applied after the line's own.
+            invoice.ScontoGlobalePercentuale > 0 ? new XElement("ScontoMaggiorazione", new XElement("Tipo", "SC"), new XElement("Percentuale", Qty(invoice.ScontoGlobalePercentuale))) : null,
             new XElement("PrezzoTotale", Amount(Fiscal(x.Imponibile, isCredit))), new XElement("AliquotaIVA", Qty(x.AliquotaIva)),
             x.AliquotaIva == 0 ? new XElement("Natura", x.NaturaIva) : null)),
             invoice.Righe.GroupBy(x => new { x.AliquotaIva, x.NaturaIva }).Select(g => new XElement("DatiRiepilogo", new XElement("AliquotaIVA", Qty(g.Key.AliquotaIva)),

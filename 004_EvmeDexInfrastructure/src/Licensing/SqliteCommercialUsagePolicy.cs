@@ -25,7 +25,7 @@ public sealed class SqliteCommercialUsagePolicy : ICommercialUsagePolicy
         // A fresh context per call, disposed on return.
         await using var db = await _factory.CreateDbContextAsync(cancellationToken);
 
-        // Counts only numbered documents; for invoices, only those of type Attiva. Any other
+        // Counts only numbered documents; for invoices, only those of type Fattura. Any other
         // document type counts as 0, so the licence check still runs but with no existing
         // documents.
         var count = documentType switch

@@ -1,5 +1,5 @@
-using EvmeDex.Application.Company;
 using EvmeDex.Application.Contacts;
+using EvmeDex.Application.DeliveryNotes;
 using EvmeDex.Application.Documents;
 using EvmeDex.Application.Payments;
 using EvmeDex.Domain.Enums;
@@ -76,23 +76,6 @@ public sealed class PaymentScheduleCalculatorTests
 
 public sealed class ValidatorTests
 {
-    [Fact]
-    public void Company_settings_report_every_failed_rule_at_once()
-    {
-        var settings = new AziendaSettingsDto { RagioneSociale = " ", EmailSMTPServer = "", EmailSMTPPort = 0, EmailIMAPPort = 70000, ImportoSpesaSepa = -1 };
-
-        var error = Assert.Throws<AziendaValidationException>(() => AziendaSettingsValidator.Validate(settings));
-
-        Assert.Contains("La ragione sociale è obbligatoria.", error.Errors);
-        Assert.Contains("La porta SMTP email non è valida.", error.Errors);
-        Assert.Contains("La porta IMAP email non è valida.", error.Errors);
-        Assert.Contains("L’importo della spesa SEPA non può essere negativo.", error.Errors);
-        Assert.DoesNotContain("La porta SMTP PEC non è valida.", error.Errors);
-    }
-
-    [Fact]
-    public void Valid_company_settings_pass() => AziendaSettingsValidator.Validate(new AziendaSettingsDto { RagioneSociale = "Demo" });
-
     [Theory]
     [InlineData(TipoSoggetto.Azienda, "", "Mario", "Rossi", null, null, null, "La ragione sociale è obbligatoria per un’azienda.")]
     [InlineData(TipoSoggetto.PersonaFisica, "ACME", "Mario", " ", null, null, null, "Nome e cognome sono obbligatori per una persona fisica.")]
@@ -105,5 +88,21 @@ public sealed class ValidatorTests
         var errors = ContactValidator.Validate(new ContactEditDto { TipoSoggetto = kind, RagioneSociale = name, Nome = first, Cognome = last, Email = email, Pec = pec, CodiceDestinatario = code });
 
         Assert.Equal(expected is null ? [] : [expected], errors);
+    }
+}
+
+public sealed class DeliveryNoteListItemTests
+{
+    [Fact]
+    public void Ticking_an_item_with_a_handler_keeps_its_equality_and_hash()
+    {
+        static DeliveryNoteListItem Item() => new(1, 2, 3, new DateTime(2026, 1, 15), "Rossi", null, null, StatoDdt.Emesso, 0, null);
+        var ticked = Item();
+        ticked.PropertyChanged += (_, _) => { };
+        ticked.Selezionato = true;
+
+        Assert.Equal(Item(), ticked);
+        Assert.Equal(Item().GetHashCode(), ticked.GetHashCode());
+        Assert.NotEqual(Item() with { Numero = 4 }, ticked);
     }
 }

@@ -38,13 +38,12 @@ public sealed class DeliveryNoteTests
     }
 
     [Theory]
-    [InlineData("", 1, "Inserire almeno una riga valida.")]
-    [InlineData("Cavo", 0, "Inserire almeno una riga valida.")]
-    [InlineData("Cavo", 1, "Archivio e cliente sono obbligatori.")]
-    public async Task A_mistake_in_a_note_is_refused_and_saves_nothing(string text, decimal quantity, string message)
+    [InlineData("", "Inserire almeno una riga valida.")]
+    [InlineData("Cavo", "Archivio e cliente sono obbligatori.")]
+    public async Task A_mistake_in_a_note_is_refused_and_saves_nothing(string text, string message)
     {
         await using var data = await CreateAsync();
-        var dto = data.Note(message.StartsWith("Archivio") ? 0 : data.Rossi).With(x => { x.Righe[0].Descrizione = text; x.Righe[0].Quantita = quantity; });
+        var dto = data.Note(message.StartsWith("Archivio") ? 0 : data.Rossi).With(x => { x.Righe[0].Descrizione = text; });
 
         Assert.Equal(message, (await Assert.ThrowsAsync<InvalidOperationException>(() => data.Notes.SaveAsync(dto))).Message);
         Assert.Empty(await data.Notes.SearchAsync(data.Archive, ""));

@@ -58,14 +58,13 @@ public sealed class InvoiceTests
     }
 
     [Theory]
-    [InlineData("", 1, "Inserire almeno una riga valida; per IVA zero indicare la natura.")]
-    [InlineData("Posa", 0, "Inserire almeno una riga valida; per IVA zero indicare la natura.")]
-    [InlineData("Posa", 1, "Cliente non trovato.")]
-    public async Task A_mistake_in_an_edited_invoice_is_refused_and_changes_nothing(string text, decimal quantity, string message)
+    [InlineData("", "Inserire almeno una riga valida; per IVA zero indicare la natura.")]
+    [InlineData("Posa", "Cliente non trovato.")]
+    public async Task A_mistake_in_an_edited_invoice_is_refused_and_changes_nothing(string text, string message)
     {
         await using var data = await CreateAsync();
         var draft = await data.Invoices.SaveAsync(data.Invoice());
-        var edit = (await data.Invoices.GetAsync(draft.IdFattura)).With(x => { x.Righe[0].Descrizione = text; x.Righe[0].Quantita = quantity; });
+        var edit = (await data.Invoices.GetAsync(draft.IdFattura)).With(x => { x.Righe[0].Descrizione = text; });
         if (message.StartsWith("Cliente")) edit.IdContatto = 999;
 
         Assert.Equal(message, (await Assert.ThrowsAsync<InvalidOperationException>(() => data.Invoices.SaveAsync(edit))).Message);

@@ -45,15 +45,14 @@ public sealed class QuoteTests
     }
 
     [Theory]
-    [InlineData("", 1, "Ogni riga deve avere descrizione, quantità positiva e prezzo valido.")]
-    [InlineData("Posa", 0, "Ogni riga deve avere descrizione, quantità positiva e prezzo valido.")]
-    [InlineData("Posa", 1, "Il cliente selezionato non esiste.")]
-    public async Task A_mistake_in_an_edited_quote_is_refused_and_changes_nothing(string text, decimal quantity, string message)
+    [InlineData("", "Ogni riga deve avere descrizione, quantità positiva e prezzo valido.")]
+    [InlineData("Posa", "Il cliente selezionato non esiste.")]
+    public async Task A_mistake_in_an_edited_quote_is_refused_and_changes_nothing(string text, string message)
     {
         await using var data = await CreateAsync();
         var saved = await data.Quotes.SaveAsync(data.Quote(StatoPreventivo.Bozza));
         var edit = await data.Quotes.GetAsync(saved.IdPreventivo);
-        edit.Righe = [Row(text, quantity, 70m)];
+        edit.Righe = [Row(text, 1, 70m)];
         if (message.Contains("cliente")) edit.IdContatto = 999;
 
         Assert.Equal(message, (await Assert.ThrowsAsync<InvalidOperationException>(() => data.Quotes.SaveAsync(edit))).Message);

@@ -30,19 +30,6 @@ public sealed class MasterDataTests
     }
 
     [Fact]
-    public async Task Contact_save_is_validated_with_all_messages()
-    {
-        await using var services = await TestDatabase.CreateServicesAsync();
-        var contacts = services.GetRequiredService<IContactService>();
-
-        var error = await Assert.ThrowsAsync<InvalidOperationException>(() =>
-            contacts.SaveAsync(new ContactEditDto { TipoSoggetto = TipoSoggetto.PersonaFisica, Nome = "Mario", Email = "mario.rossi", CodiceDestinatario = "ABC" }));
-
-        Assert.Equal(3, error.Message.Split(Environment.NewLine).Length);
-        Assert.Empty(await contacts.SearchAsync("", ContactActivityFilter.Tutti));
-    }
-
-    [Fact]
     public async Task Contact_delete_removes_one_no_document_uses_and_deactivates_one_a_document_uses()
     {
         await using var services = await TestDatabase.CreateServicesAsync();

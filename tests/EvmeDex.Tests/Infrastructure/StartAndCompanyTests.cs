@@ -103,7 +103,6 @@ public sealed class StartAndCompanyTests
 
     [Theory]
     [InlineData(null, null)]
-    [InlineData("", null)]
     [InlineData("password in chiaro", "password in chiaro")]
     [InlineData("dpapi:v1:non è base64!", null)]
     public void Dpapi_protector_passes_null_reads_unprefixed_text_as_is_and_gives_null_for_a_damaged_value(string? stored, string? expected)

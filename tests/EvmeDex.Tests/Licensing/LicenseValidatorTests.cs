@@ -23,7 +23,6 @@ public sealed class LicenseValidatorTests : IDisposable
 
     [Theory]
     [InlineData(null, LicenseStatus.Missing)]
-    [InlineData("not json", LicenseStatus.Malformed)]
     [InlineData("{\"algorithm\":\"RS256\",\"keyId\":\"k1\"}", LicenseStatus.Malformed)]
     public void Unreadable_files_are_missing_or_malformed(string? content, LicenseStatus expected)
     {

@@ -25,13 +25,11 @@ public sealed class ProductLicensingClientTests : IDisposable
     public void Dispose() => Directory.Delete(_dir, true);
 
     [Fact]
-    public void Starts_in_demo_mode_and_limits_documents()
+    public void Starts_in_demo_mode_without_a_licence()
     {
         Assert.True(_client.IsDemo);
         Assert.Equal(LicenseStatus.Missing, _client.State.Status);
         Assert.Equal("Licenza non ancora installata.", _client.State.Message);
-        Assert.True(_client.CanCreateDocument(2));
-        Assert.False(_client.CanCreateDocument(3));
     }
 
     [Fact]

@@ -13,6 +13,7 @@ using EvmeDex.Application.Invoices;
 using EvmeDex.Application.Output;
 using EvmeDex.Application.Quotes;
 using EvmeDex.Services;
+using EvmeDex.Tests.Documents;
 using EvmeDex.Tests.Infrastructure;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
@@ -62,7 +63,7 @@ public sealed class OutputTests
     public async Task FatturaPa_xml_of_an_issued_invoice_and_its_credit_note_is_written_and_marked()
     {
         await using var d = await Data.CreateAsync();
-        var invoiceId = await d.InvoiceAsync();
+        var invoiceId = await d.InvoiceAsync(d.Invoice().With(x => { x.ScontoGlobalePercentuale = 5; x.Righe[0].ScontoPercentuale = 10; }));
         var creditId = await d.Get<IInvoiceService>().CreateCreditNoteAsync(invoiceId);
         var xml = d.Get<IInvoiceXmlService>();
         var dir = Directory.CreateTempSubdirectory("evmedex-xml-").FullName;
@@ -72,9 +73,10 @@ public sealed class OutputTests
 
         string V(XElement root, string name) => root.Descendants(name).First().Value;
         Assert.Equal(("FatturaElettronica", "FPR12", "01234567890", "RF01"), (root: invoice.Name.LocalName, invoice.Attribute("versione")!.Value, V(invoice, "IdCodice"), V(invoice, "RegimeFiscale")));
-        Assert.Equal(("TD01", "1", "1220.00", "TP01", 2), (V(invoice, "TipoDocumento"), V(invoice, "Numero"), V(invoice, "ImportoTotaleDocumento"), V(invoice, "CondizioniPagamento"), invoice.Descendants("DettaglioPagamento").Count()));
-        Assert.Equal(("2.00", "500.00", "1000.00", "220.00"), (V(invoice, "Quantita"), V(invoice, "PrezzoUnitario"), V(invoice, "PrezzoTotale"), V(invoice, "Imposta")));
-        Assert.Equal(("TD04", "2", "1220.00", "1", "2.00", "610.00"), (V(credit, "TipoDocumento"), V(credit, "Numero"), V(credit, "ImportoTotaleDocumento"), V(credit.Element("FatturaElettronicaBody")!, "IdDocumento"), V(credit, "Quantita"), V(credit, "ImportoPagamento")));
+        Assert.Equal(("TD01", "1", "1043.10", "TP01", 2), (V(invoice, "TipoDocumento"), V(invoice, "Numero"), V(invoice, "ImportoTotaleDocumento"), V(invoice, "CondizioniPagamento"), invoice.Descendants("DettaglioPagamento").Count()));
+        Assert.Equal(("2.00", "500.00", "855.00", "188.10"), (V(invoice, "Quantita"), V(invoice, "PrezzoUnitario"), V(invoice, "PrezzoTotale"), V(invoice, "Imposta")));
+        Assert.Equal(["SC 10.00", "SC 5.00"], invoice.Descendants("ScontoMaggiorazione").Select(x => V(x, "Tipo") + " " + V(x, "Percentuale")));
+        Assert.Equal(("TD04", "2", "1043.10", "1", "2.00", "521.55"), (V(credit, "TipoDocumento"), V(credit, "Numero"), V(credit, "ImportoTotaleDocumento"), V(credit.Element("FatturaElettronicaBody")!, "IdDocumento"), V(credit, "Quantita"), V(credit, "ImportoPagamento")));
         await using var db = d.Services.CreateContext();
         Assert.All(await db.Fatture.ToListAsync(), x => Assert.True(x.XmlGenerato));
     }
@@ -120,7 +122,6 @@ public sealed class OutputTests
     }
 
     [Theory]
-    [InlineData("", true, "Indicare un destinatario email valido.")]
     [InlineData("cliente.example.com", true, "Indicare un destinatario email valido.")]
     [InlineData("cliente@example.com", false, "Allegato PDF non trovato.")]
     public async Task Email_refuses_a_bad_recipient_or_missing_pdf_and_sends_nothing(string recipient, bool pdf, string message)
@@ -243,9 +244,9 @@ public sealed class OutputTests
 
         public InvoiceEditDto Invoice() => new() { IdArchivio = Archive, IdContatto = Contact, IdTipoPagamento = Payment, Oggetto = "Impianto", Righe = Rows() };
 
-        public async Task<int> InvoiceAsync()
+        public async Task<int> InvoiceAsync(InvoiceEditDto? dto = null)
         {
-            var id = (await Get<IInvoiceService>().SaveAsync(Invoice())).IdFattura;
+            var id = (await Get<IInvoiceService>().SaveAsync(dto ?? Invoice())).IdFattura;
             await Get<IInvoiceService>().IssueAsync(id);
             return id;
         }

@@ -6,6 +6,7 @@ using EvmeDex.Application.DeliveryNotes;
 using EvmeDex.Application.Documents;
 using EvmeDex.Application.Invoices;
 using EvmeDex.Application.Licensing;
+using EvmeDex.Application.Output;
 using EvmeDex.Application.Payments;
 using EvmeDex.Application.Quotes;
 using EvmeDex.Application.Taxes;
@@ -214,6 +215,33 @@ public sealed class ProgramTests : IAsyncLifetime
         Assert.Equal(editor.VatRates[1].IdAliquotaIva, contacts.SelectedContact.IdAliquotaIvaPredefinita);
         await contacts.DeleteCommand.ExecuteAsync();
         Assert.Equal(("Contatto eliminato", 0), (contacts.StatusMessage, contacts.Contacts.Count));
+    }
+
+    [Fact]
+    public async Task A_private_person_saved_through_the_editor_is_named_in_the_contacts_search_and_an_invoice()
+    {
+        var editor = Get<ContactEditViewModel>();
+        await editor.InitializeAsync(null);
+        (editor.Model.TipoSoggetto, editor.Model.Nome, editor.Model.Cognome) = (TipoSoggetto.PersonaFisica, " Mario ", "Rossi");
+        await editor.SaveCommand.ExecuteAsync();
+
+        var contact = (await Get<IContactService>().SearchAsync("rossi")).Single();
+        Assert.Equal("Rossi Mario", contact.RagioneSociale);
+        var invoice = await Get<IInvoiceService>().SaveAsync(await InvoiceAsync(contact.IdContatto));
+        Assert.Contains("Rossi Mario", (await Get<IDocumentHtmlService>().RenderAsync(DocumentOutputKind.Fattura, invoice.IdFattura)).Html);
+    }
+
+    [Fact]
+    public void Error_log_writes_the_context_and_the_exception_to_the_days_file()
+    {
+        var log = (FileApplicationLog)Get<IApplicationLog>();
+        var context = "Prova " + Guid.NewGuid();
+
+        log.Write(context, new InvalidOperationException("Errore di prova"));
+
+        var text = File.ReadAllText(Path.Combine(log.LogDirectory, $"EvmeDex-{DateTime.Today:yyyyMMdd}.log"));
+        Assert.Contains("Contesto: " + context, text);
+        Assert.Contains("System.InvalidOperationException: Errore di prova", text);
     }
 
     [Fact]

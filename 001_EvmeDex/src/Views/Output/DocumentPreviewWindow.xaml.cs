@@ -36,7 +36,11 @@ namespace EvmeDex.Views.Output
             try
             {
                 await Browser.EnsureCoreWebView2Async();
-                Browser.NavigateToString(_document.Html);
+                // NavigateToString refuses pages above 2 MB, which an embedded logo can reach, so the
+                // page is shown from a file in the temporary folder that the e-mail's PDF uses.
+                var html = Path.Combine(TempFolder(), Path.ChangeExtension(_document.SuggestedFileName, ".html"));
+                await File.WriteAllTextAsync(html, _document.Html);
+                Browser.CoreWebView2.Navigate(new Uri(html).AbsoluteUri);
             }
             catch (Exception exception)
             {
@@ -84,9 +88,7 @@ namespace EvmeDex.Views.Output
         {
             try
             {
-                var folder = Path.Combine(Path.GetTempPath(), "EvmeDex");
-                Directory.CreateDirectory(folder);
-                var pdf = Path.Combine(folder, _document.SuggestedFileName);
+                var pdf = Path.Combine(TempFolder(), _document.SuggestedFileName);
                 await WritePdfAsync(pdf);
                 var viewModel = _createEmail();
                 viewModel.Initialize(_document, pdf);
@@ -97,6 +99,9 @@ namespace EvmeDex.Views.Output
                 ShowError(exception, "Invio email");
             }
         }
+
+        private static string TempFolder()
+            => Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "EvmeDex")).FullName;
 
         private async Task WritePdfAsync(string path)
         {
