@@ -32,8 +32,8 @@ public sealed record DeliveryNoteListItem(
     /// <summary>
     /// Backing field for the selection flag. The flag lives outside the positional parameters, so
     /// record equality (Equals and GetHashCode below) never takes it into account, though the
-    /// generated ToString shows it, and it is not copied into the positional constructor of a
-    /// `with` expression. Two items that differ only in selection still compare equal.
+    /// generated ToString shows it, and a `with` expression copies it along with the handlers.
+    /// Two items that differ only in selection still compare equal.
     /// </summary>
     private bool selezionato;
 
