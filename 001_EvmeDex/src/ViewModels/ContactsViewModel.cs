@@ -67,9 +67,9 @@ public sealed class ContactsViewModel : ObservableObject
     public ContactActivityFilter ActivityFilter
     {
         get => _activityFilter;
-        // Changing the filter reloads at once and the task is discarded. Any exception here
-        // bypasses ShowError, and overlapping reloads can finish in any order.
-        set { if (SetProperty(ref _activityFilter, value)) _ = RefreshAsync(); }
+        // Changing the filter reloads at once through the refresh command, which shows any error;
+        // overlapping reloads can finish in any order.
+        set { if (SetProperty(ref _activityFilter, value)) _ = RefreshCommand.ExecuteAsync(); }
     }
 
     public string StatusMessage { get => _statusMessage; private set => SetProperty(ref _statusMessage, value); }

@@ -265,7 +265,11 @@ public sealed class MainWindowViewModel : ObservableObject
         // Inserted at the top to keep the newest-first order, which holds because the proposed
         // year is above every existing one.
         Archives.Insert(0, created);
+        var first = SelectedArchive is null;
         SelectedArchive = created;
+        // With no archive selected before, the setter takes this for the start's first assignment
+        // and loads no screen, so they are loaded here.
+        if (first) await ChangeArchiveSafeAsync(created.IdArchivio);
     }
 
     private static double NormalizeProgress(double value)

@@ -20,6 +20,7 @@ public sealed class ReceivablesViewModel : ObservableObject
     private PaymentHistoryItem? _selectedPayment;
     private ReceivableSummary _summary = new(0, 0, 0, 0,0);
     private string _statusMessage = string.Empty;
+    private int _historyLoad;
 
     public ReceivablesViewModel(IReceivableService service, IContactService contacts, IPaymentEditorService editor, IUserDialogService dialogs, ICustomerStatementWindowService statementWindow)
     {
@@ -90,9 +91,9 @@ public sealed class ReceivablesViewModel : ObservableObject
     }
     /// <summary>
     /// History and payment selection are cleared before the null check, so deselecting leaves an
-    /// empty history.
+    /// empty history. A load overtaken by a newer selection adds nothing.
     /// </summary>
-    private async Task LoadHistorySafeAsync(){try{PaymentHistory.Clear();SelectedPayment=null;if(Selected==null)return;foreach(var x in await _service.GetPaymentHistoryAsync(Selected.IdScadenza))PaymentHistory.Add(x);}catch(Exception ex){ShowError(ex);}}
+    private async Task LoadHistorySafeAsync(){try{var load=++_historyLoad;PaymentHistory.Clear();SelectedPayment=null;if(Selected==null)return;var history=await _service.GetPaymentHistoryAsync(Selected.IdScadenza);if(load!=_historyLoad)return;foreach(var x in history)PaymentHistory.Add(x);}catch(Exception ex){ShowError(ex);}}
     private async Task RefreshSafeAsync() { try { await RefreshAsync(); } catch (Exception ex) { ShowError(ex); } }
     private async Task RegisterPaymentAsync()
     {

@@ -40,12 +40,12 @@ public sealed class SmtpDocumentEmailSender(IAziendaSettingsService settingsServ
             body.Attachments.Add(request.AdditionalAttachmentPath);
         message.Body = body.ToMessageBody();
 
-        // Port 465 expects TLS from the first byte; any other port with SSL enabled tries STARTTLS
-        // and falls back to plain text if the server does not offer it.
+        // Port 465 expects TLS from the first byte; any other port with SSL enabled requires
+        // STARTTLS, and the connection fails if the server does not offer it.
         var security = settings.EmailSMTPSSL
             ? settings.EmailSMTPPort == 465
                 ? SecureSocketOptions.SslOnConnect
-                : SecureSocketOptions.StartTlsWhenAvailable
+                : SecureSocketOptions.StartTls
             : SecureSocketOptions.None;
         using var client = new SmtpClient();
         await client.ConnectAsync(settings.EmailSMTPServer, settings.EmailSMTPPort, security, cancellationToken);

@@ -68,11 +68,12 @@ public sealed class SqlitePaymentTypeService : IPaymentTypeService
         if (entity.IdTipoPagamento == 0)
             context.TipiPagamento.Add(entity);
 
+        // ExecuteUpdateAsync writes at once, outside SaveChanges; the transaction undoes it if the
+        // later save fails.
+        await using var transaction = await context.Database.BeginTransactionAsync(cancellationToken);
         if (dto.Predefinito)
         {
-            // ExecuteUpdateAsync writes straight to the database at once, outside SaveChanges, so
-            // the default flag is cleared even if the later save fails. For a new term the id is
-            // still 0, so every existing row is cleared.
+            // For a new term the id is still 0, so every existing row is cleared.
             await context.TipiPagamento
                 .Where(x => x.IdTipoPagamento != dto.IdTipoPagamento)
                 .ExecuteUpdateAsync(x => x.SetProperty(p => p.Predefinito, false), cancellationToken);
@@ -80,6 +81,7 @@ public sealed class SqlitePaymentTypeService : IPaymentTypeService
 
         Apply(dto, entity);
         await context.SaveChangesAsync(cancellationToken);
+        await transaction.CommitAsync(cancellationToken);
 
         return ToDto(entity);
     }

@@ -164,8 +164,8 @@ public sealed class SqliteQuoteService : IQuoteService
     }
 
     /// <summary>
-    /// Only a draft with no linked delivery notes or invoices can be removed. This keeps issued
-    /// numbers and conversion links intact.
+    /// Only an unnumbered draft with no linked delivery notes or invoices can be removed. This
+    /// keeps issued numbers and conversion links intact.
     /// </summary>
     public async Task DeleteAsync(int id, CancellationToken cancellationToken = default)
     {
@@ -177,7 +177,7 @@ public sealed class SqliteQuoteService : IQuoteService
             .SingleOrDefaultAsync(x => x.IdPreventivo == id, cancellationToken)
             ?? throw new InvalidOperationException("Preventivo non trovato.");
 
-        if (entity.Stato != StatoPreventivo.Bozza || entity.DdtGenerati.Count > 0 || entity.FattureGenerate.Count > 0)
+        if (entity.Stato != StatoPreventivo.Bozza || entity.Numero.HasValue || entity.DdtGenerati.Count > 0 || entity.FattureGenerate.Count > 0)
         {
             throw new InvalidOperationException("È possibile eliminare soltanto una bozza senza documenti collegati.");
         }

@@ -74,7 +74,9 @@ public sealed class SqliteReceivableService(IDbContextFactory<EvmeDexDbContext> 
             allocation = payment.Allocazioni.SingleOrDefault(x => x.IdScadenza == due.IdScadenza) ?? throw new InvalidOperationException("Allocazione del pagamento non trovata.");
         }
         payment.Data = dto.Data.Date;
-        payment.Importo = dto.Importo;
+        // The payment total changes by this allocation's difference, so its shares on other
+        // instalments stay counted.
+        payment.Importo += dto.Importo - allocation.Importo;
         payment.Metodo = dto.Metodo?.Trim();
         payment.Riferimento = dto.Riferimento?.Trim();
         payment.Note = dto.Note?.Trim();
@@ -145,7 +147,10 @@ public sealed class SqliteReceivableService(IDbContextFactory<EvmeDexDbContext> 
         // registered invoices count toward the invoiced total.
         var totalInvoiced = loaded.Select(x => x.Fattura).DistinctBy(x => x.IdFattura).Where(x => x.Stato == StatoFattura.Emessa).Sum(x => x.TotaleDocumento);
         var paidPayments = payments.Where(x => !x.Annullato).Sum(x => x.Importo);
-        return new CustomerStatement(customerName, new CustomerStatementSummary(totalInvoiced, paidPayments, items.Sum(x => x.Residuo), items.Where(x => x.Stato == StatoScadenza.Scaduta).Sum(x => x.Residuo)), items, payments);
+        // Like the invoiced total, the outstanding and overdue figures count registered invoices
+        // only.
+        var registered = loaded.Where(x => x.Fattura.Stato == StatoFattura.Emessa).Select(ToListItem).ToList();
+        return new CustomerStatement(customerName, new CustomerStatementSummary(totalInvoiced, paidPayments, registered.Sum(x => x.Residuo), registered.Where(x => x.Stato == StatoScadenza.Scaduta).Sum(x => x.Residuo)), items, payments);
     }
 
     private static ReceivableListItem ToListItem(Scadenza x)

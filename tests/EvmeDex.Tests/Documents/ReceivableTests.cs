@@ -1,5 +1,8 @@
 using EvmeDex.Application.Receivables;
+using EvmeDex.Domain.Entities;
 using EvmeDex.Domain.Enums;
+using EvmeDex.Tests.Infrastructure;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using static EvmeDex.Tests.Documents.DocumentTestData;
 
@@ -64,14 +67,26 @@ public sealed class ReceivableTests
         await data.IssuedInvoiceAsync(data.Invoice("CONT"));
         await data.IssuedInvoiceAsync(data.Invoice("CONT", customer: data.Bianchi));
         var dues = (await receivables.SearchAsync(data.Archive, data.Rossi)).Items;
-        await receivables.RegisterPaymentAsync(new PaymentEditDto { IdScadenza = dues[1].IdScadenza, Importo = 100m });
+        var split = await receivables.RegisterPaymentAsync(new PaymentEditDto { IdScadenza = dues[1].IdScadenza, Importo = 100m });
         var cancelled = await receivables.RegisterPaymentAsync(new PaymentEditDto { IdScadenza = dues[0].IdScadenza, Importo = 50m });
         await receivables.CancelPaymentAsync(cancelled.IdPagamento);
+        // The first payment also covers 20 of the overdue instalment, and a draft carries an
+        // instalment of its own.
+        var draft = (await data.Invoices.SaveAsync(data.Invoice("CONT"))).IdFattura;
+        await using (var db = data.Services.CreateContext())
+        {
+            (await db.Pagamenti.SingleAsync(x => x.IdPagamento == split.IdPagamento)).Importo = 120m;
+            db.AllocazioniPagamento.Add(new AllocazionePagamento { IdPagamento = split.IdPagamento, IdScadenza = dues[0].IdScadenza, Importo = 20m });
+            db.Scadenze.Add(new Scadenza { IdContatto = data.Rossi, IdFattura = draft, DataScadenza = DateTime.Today, Importo = 299m });
+            await db.SaveChangesAsync();
+        }
+        split.Importo = 90m;
+        await receivables.RegisterPaymentAsync(split);
 
         var statement = await receivables.GetCustomerStatementAsync(data.Rossi, data.Archive);
 
-        Assert.Equal(("Rossi S.r.l.", new CustomerStatementSummary(598m, 100m, 498m, 299m)), (statement.Cliente, statement.Summary));
-        Assert.Equal(2, statement.Scadenze.Count);
+        Assert.Equal(("Rossi S.r.l.", new CustomerStatementSummary(598m, 110m, 488m, 279m)), (statement.Cliente, statement.Summary));
+        Assert.Equal(3, statement.Scadenze.Count);
         Assert.Equal([false, true], statement.Pagamenti.OrderBy(x => x.IdPagamento).Select(x => x.Annullato));
     }
 }

@@ -4,6 +4,8 @@ using EvmeDex.Infrastructure;
 using EvmeDex.Infrastructure.Company;
 using EvmeDex.Infrastructure.Persistence;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace EvmeDex.Tests.Infrastructure;
@@ -34,6 +36,26 @@ public sealed class StartAndCompanyTests
         await using (var db = created.CreateContext()) await db.Database.EnsureCreatedAsync();
 
         Assert.Equal(await SchemaAsync(created), await SchemaAsync(migrated));
+    }
+
+    [Fact]
+    public async Task An_older_database_keeps_its_payments_and_gives_its_invoices_the_default_payment_type()
+    {
+        await using var services = new ServiceCollection().AddEvmeDexInfrastructure()
+            .AddSingleton(new DatabaseSettings(Path.Combine(Directory.CreateTempSubdirectory("evmedex-").FullName, "old.db"))).BuildServiceProvider();
+        await using var db = services.CreateContext();
+        var migrator = db.GetService<IMigrator>();
+        await migrator.MigrateAsync("20260721211528_ProtectCompanyCredentials");
+        await db.Database.ExecuteSqlRawAsync("INSERT INTO TbArchivi (Anno) VALUES (2026); INSERT INTO TbContatti (Attivo, Nazione, RagioneSociale) VALUES (1, 'IT', 'Primo'), (1, 'IT', 'Rossi'); "
+            + "INSERT INTO TbFatture (IdArchivio, IdContatto, Data, Numero, Stato, TotaleDocumento, TotaleImponibile, TotaleIva) VALUES (1, 2, '2026-01-10', 1, 1, 12200, 10000, 2200); "
+            + "INSERT INTO TbScadenze (IdContatto, IdFattura, DataScadenza, Importo) VALUES (2, 1, '2026-02-10', 12200); INSERT INTO TbPagamenti (IdScadenza, Data, Importo) VALUES (1, '2026-02-01', 5000);");
+
+        await migrator.MigrateAsync();
+
+        var payment = await db.Pagamenti.Include(x => x.Allocazioni).SingleAsync();
+        Assert.Equal((2, 1, payment.Importo), (payment.IdContatto, payment.Allocazioni.Single().IdScadenza, payment.Allocazioni.Single().Importo));
+        Assert.Equal("BON30", (await db.Fatture.Include(x => x.TipoPagamento).SingleAsync()).TipoPagamento.Codice);
+        Assert.Equal(["BON30", "BON3060", "CONT"], await db.TipiPagamento.OrderBy(x => x.Codice).Select(x => x.Codice).ToListAsync());
     }
 
     /// <summary>Tables with their columns (name, type, not null, key), indexes and foreign keys; defaults left out.</summary>

@@ -102,10 +102,14 @@ public sealed class OutputTests
     public async Task Email_sends_the_pdf_through_smtp_and_marks_an_invoice_not_a_quote()
     {
         await using var d = await Data.CreateAsync();
-        using var smtp = await d.SmtpAsync();
+        using var smtp = await d.SmtpAsync(ssl: true);
         var quote = await d.Get<IDocumentHtmlService>().RenderAsync(DocumentOutputKind.Preventivo, await d.QuoteAsync());
         var invoice = await d.Get<IDocumentHtmlService>().RenderAsync(DocumentOutputKind.Fattura, await d.InvoiceAsync());
         Assert.Equal(quote.EntityId, invoice.EntityId);
+        // SSL on a port other than 465 needs STARTTLS, which the plain-text server does not offer.
+        await Assert.ThrowsAsync<NotSupportedException>(() => d.Get<IDocumentEmailSender>().SendAsync(d.Message(invoice)));
+        var settings = d.Get<IAziendaSettingsService>();
+        await settings.SaveAsync(await settings.GetAsync() with { EmailSMTPSSL = false });
 
         await d.Get<IDocumentEmailSender>().SendAsync(d.Message(quote));
         Assert.False(await d.EmailSentAsync(invoice.EntityId));
@@ -251,12 +255,12 @@ public sealed class OutputTests
             return id;
         }
 
-        /// <summary>Starts a fake SMTP server on a free loopback port and points the company settings at it.</summary>
-        public async Task<SimpleSmtpServer> SmtpAsync()
+        /// <summary>Starts a fake plain-text SMTP server on a free loopback port and points the company settings at it.</summary>
+        public async Task<SimpleSmtpServer> SmtpAsync(bool ssl = false)
         {
             var server = Configuration.Configure().WithAddress(IPAddress.Loopback).WithRandomPort().Build();
             var settings = Get<IAziendaSettingsService>();
-            await settings.SaveAsync(await settings.GetAsync() with { EmailSMTPServer = "127.0.0.1", EmailSMTPPort = server.Configuration.Port });
+            await settings.SaveAsync(await settings.GetAsync() with { EmailSMTPServer = "127.0.0.1", EmailSMTPPort = server.Configuration.Port, EmailSMTPSSL = ssl });
             return server;
         }
 

@@ -9,6 +9,7 @@ using EvmeDex.Application.Licensing;
 using EvmeDex.Application.Output;
 using EvmeDex.Application.Payments;
 using EvmeDex.Application.Quotes;
+using EvmeDex.Application.Receivables;
 using EvmeDex.Application.Taxes;
 using EvmeDex.Domain.Enums;
 using EvmeDex.Infrastructure.Persistence;
@@ -245,6 +246,23 @@ public sealed class ProgramTests : IAsyncLifetime
     }
 
     [Fact]
+    public Task Payment_history_keeps_only_the_last_selection_when_an_earlier_load_ends_later() => Task.Run(() =>
+    {
+        // Run without the test's synchronization context, so each load goes on as soon as its result is set.
+        var service = new GatedHistory();
+        var receivables = new ReceivablesViewModel(service, Get<IContactService>(), Get<IPaymentEditorService>(), _dialogs, Get<ICustomerStatementWindowService>());
+        var first = new ReceivableListItem(1, 1, "Rossi", 1, TipoFattura.Fattura, 1, DateTime.Today, 1, 1, DateTime.Today, 100m, 0m, 100m, 0, StatoScadenza.Aperta);
+        var payment = new PaymentHistoryItem(1, DateTime.Today, 50m, "Bonifico", "", "", false);
+
+        receivables.Selected = first;
+        receivables.Selected = first with { IdScadenza = 2 };
+        service.Loads[2].SetResult([payment with { IdPagamento = 2 }]);
+        service.Loads[1].SetResult([payment]);
+
+        Assert.Equal([2], receivables.PaymentHistory.Select(x => x.IdPagamento));
+    });
+
+    [Fact]
     public async Task Company_settings_load_show_every_validation_message_and_save()
     {
         var company = Get<AziendaSettingsViewModel>();
@@ -273,6 +291,17 @@ public sealed class ProgramTests : IAsyncLifetime
         IdTipoPagamento = (await Get<IPaymentTypeService>().GetAllAsync()).Single(x => x.Predefinito).IdTipoPagamento,
         Righe = [new DocumentRowDto { Descrizione = "Posa", PrezzoUnitario = 100 }]
     };
+
+    /// <summary>Gives each instalment's payment history only when the test sets it.</summary>
+    private sealed class GatedHistory : IReceivableService
+    {
+        public Dictionary<int, TaskCompletionSource<IReadOnlyList<PaymentHistoryItem>>> Loads { get; } = new() { [1] = new(), [2] = new() };
+        public Task<IReadOnlyList<PaymentHistoryItem>> GetPaymentHistoryAsync(int dueId, CancellationToken cancellationToken = default) => Loads[dueId].Task;
+        public Task<ReceivableSearchResult> SearchAsync(int archiveId, int? contactId = null, StatoScadenza? state = null, DateTime? from = null, DateTime? to = null, CancellationToken cancellationToken = default) => throw new NotSupportedException();
+        public Task<PaymentEditDto> RegisterPaymentAsync(PaymentEditDto payment, CancellationToken cancellationToken = default) => throw new NotSupportedException();
+        public Task CancelPaymentAsync(int paymentId, CancellationToken cancellationToken = default) => throw new NotSupportedException();
+        public Task<CustomerStatement> GetCustomerStatementAsync(int contactId, int? archiveId = null, CancellationToken cancellationToken = default) => throw new NotSupportedException();
+    }
 
     private sealed class RecordingDialogs : IUserDialogService
     {

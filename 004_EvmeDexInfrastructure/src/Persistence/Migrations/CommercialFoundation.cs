@@ -32,9 +32,8 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                 table: "TbDdt");
 
             // The column keeps its existing values under the new name. Rows written before this
-            // migration hold instalment ids here, which the foreign key added at the end then
-            // treats as contact ids; SQLite does not check them against TbContatti when it is
-            // added.
+            // migration hold instalment ids here; once TbPagamentiAllocazioni exists below, each
+            // becomes an allocation and the column takes the instalment's contact.
             migrationBuilder.RenameColumn(
                 name: "IdScadenza",
                 table: "TbPagamenti",
@@ -246,8 +245,8 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                 type: "INTEGER",
                 nullable: true);
 
-            // Existing invoices get IdTipoPagamento 0. TbTipiPagamento is created empty below with
-            // no seed rows, so those rows point at no payment type once the foreign key is added.
+            // Existing invoices get IdTipoPagamento 0 here, and the default payment type once
+            // TbTipiPagamento is created and seeded below.
             migrationBuilder.AddColumn<int>(
                 name: "IdTipoPagamento",
                 table: "TbFatture",
@@ -607,6 +606,13 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                         onDelete: ReferentialAction.Restrict);
                 });
 
+            // An existing payment covers its whole amount on the instalment it was linked to, and
+            // then links to that instalment's contact. The old key to TbScadenze stays on the column
+            // until EF Core rebuilds the table at the end, so the update runs with foreign keys off,
+            // outside the transaction as SQLite requires.
+            migrationBuilder.Sql("INSERT INTO \"TbPagamentiAllocazioni\" (\"IdPagamento\", \"IdScadenza\", \"Importo\") SELECT \"IdPagamento\", \"IdContatto\", \"Importo\" FROM \"TbPagamenti\";");
+            migrationBuilder.Sql("PRAGMA foreign_keys = 0; UPDATE \"TbPagamenti\" SET \"IdContatto\" = (SELECT s.\"IdContatto\" FROM \"TbScadenze\" s WHERE s.\"IdScadenza\" = \"TbPagamenti\".\"IdContatto\"); PRAGMA foreign_keys = 1;", suppressTransaction: true);
+
             // Payment terms: number of instalments, days to the first one and between them, with
             // end-of-month option and due-date calculation type. Codice is unique.
             migrationBuilder.CreateTable(
@@ -631,6 +637,13 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                 {
                     table.PrimaryKey("PK_TbTipiPagamento", x => x.IdTipoPagamento);
                 });
+
+            // A database that already holds invoices gets the payment types a new one starts with,
+            // and its invoices take the default among them.
+            migrationBuilder.Sql("INSERT INTO \"TbTipiPagamento\" (\"Codice\", \"Descrizione\", \"NumeroRate\", \"GiorniPrimaScadenza\", \"PeriodicitaRateGiorni\", \"FineMese\", \"TipoCalcoloScadenza\", \"CodicePagamentoFatturaElettronica\", \"Attivo\", \"Predefinito\") "
+                + "SELECT * FROM (VALUES ('CONT', 'Contanti', 1, 0, 30, 0, 0, NULL, 1, 0), ('BON30', 'Bonifico 30 giorni', 1, 30, 30, 0, 0, 'MP05', 1, 1), ('BON3060', 'Bonifico 30/60 giorni', 2, 30, 30, 0, 0, 'MP05', 1, 0)) "
+                + "WHERE EXISTS (SELECT 1 FROM \"TbFatture\");");
+            migrationBuilder.Sql("UPDATE \"TbFatture\" SET \"IdTipoPagamento\" = (SELECT \"IdTipoPagamento\" FROM \"TbTipiPagamento\" WHERE \"Predefinito\" = 1);");
 
             // The quote keeps its own copy of the customer fields, so later edits to the contact
             // do not change an issued quote. Amounts are stored as long integers.
@@ -863,8 +876,7 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                 onDelete: ReferentialAction.Restrict);
 
             // Restrict keeps a payment type from being deleted while any invoice still uses it.
-            // SQLite does not recheck existing rows when the key is added, so invoices already
-            // holding 0 stay in place.
+            // Existing invoices already point at the default type seeded above.
             migrationBuilder.AddForeignKey(
                 name: "FK_TbFatture_TbTipiPagamento_IdTipoPagamento",
                 table: "TbFatture",
