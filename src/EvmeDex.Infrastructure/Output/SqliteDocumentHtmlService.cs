@@ -25,80 +25,55 @@ public sealed class SqliteDocumentHtmlService : IDocumentHtmlService
         _receivables = receivables;
     }
 
-    public async Task<RenderedDocument> RenderAsync(DocumentOutputKind kind, int id, int? archiveId = null, CancellationToken cancellationToken = default(CancellationToken))
+    public async Task<RenderedDocument> RenderAsync(DocumentOutputKind kind, int id, int? archiveId = null, CancellationToken cancellationToken = default)
     {
-        // Each render uses its own short-lived context from the factory, disposed in the finally
-        // block whether the query succeeds, throws or is cancelled.
-        EvmeDexDbContext db = await _factory.CreateDbContextAsync(cancellationToken);
-        try
+        // Each render uses its own short-lived context from the factory, disposed whether the
+        // query succeeds, throws or is cancelled.
+        await using EvmeDexDbContext db = await _factory.CreateDbContextAsync(cancellationToken);
+        // The company row with the lowest IdAzienda is used as the issuer. FirstAsync throws
+        // if the Azienda table is empty, so nothing can render until a company exists.
+        Azienda azienda = await db.Azienda.AsNoTracking().OrderBy(x => x.IdAzienda).FirstAsync(cancellationToken);
+        switch (kind)
         {
-            // The company row with the lowest IdAzienda is used as the issuer. FirstAsync throws
-            // if the Azienda table is empty, so nothing can render until a company exists.
-            Azienda azienda = await EntityFrameworkQueryableExtensions.FirstAsync(Queryable.OrderBy(EntityFrameworkQueryableExtensions.AsNoTracking(db.Azienda), (Azienda x) => x.IdAzienda), cancellationToken);
-            switch (kind)
-            {
-                case DocumentOutputKind.Preventivo:
-                    {
-                        Azienda quoteCompany = azienda;
-                        // SingleAsync throws when no quote has this id. TipoPagamento is loaded
-                        // here, but the quote renderer still tolerates it being null.
-                        Preventivo quote = await EntityFrameworkQueryableExtensions.SingleAsync(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.AsNoTracking(db.Preventivi), (Preventivo x) => x.Righe), (Preventivo x) => x.TipoPagamento).Where((Preventivo x) => x.IdPreventivo == id), cancellationToken);
-                        return RenderQuote(quoteCompany, quote);
-                    }
-                case DocumentOutputKind.Ddt:
-                    {
-                        Azienda ddtCompany = azienda;
-                        Ddt ddt = await EntityFrameworkQueryableExtensions.SingleAsync(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.AsNoTracking(db.Ddt), (Ddt x) => x.Righe).Where((Ddt x) => x.IdDdt == id), cancellationToken);
-                        return RenderDdt(ddtCompany, ddt);
-                    }
-                case DocumentOutputKind.Fattura:
-                    {
-                        Azienda invoiceCompany = azienda;
-                        // FatturaOrigine is loaded so a credit note can cite the invoice it
-                        // reverses. Ddt is loaded through the FatturaDdt link so each delivery
-                        // note's number and date are available.
-                        Fattura invoice = await EntityFrameworkQueryableExtensions.SingleAsync(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.ThenInclude(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.Include(EntityFrameworkQueryableExtensions.AsNoTracking(db.Fatture), (Fattura x) => x.Righe), (Fattura x) => x.TipoPagamento), (Fattura x) => x.Scadenze), (Fattura x) => x.Ddt), (FatturaDdt x) => x.Ddt), (Fattura x) => x.FatturaOrigine).Where((Fattura x) => x.IdFattura == id), cancellationToken);
-                        return RenderInvoice(invoiceCompany, invoice);
-                    }
-                case DocumentOutputKind.SituazioneCliente:
-                    {
-                        Azienda statementCompany = azienda;
-                        // Statements come from the receivables service rather than this context,
-                        // and archiveId is passed only on this path.
-                        CustomerStatement statement = await _receivables.GetCustomerStatementAsync(id, archiveId, cancellationToken);
-                        return RenderStatement(statementCompany, statement);
-                    }
-                default:
-                    // Any kind without a case throws instead of producing an empty page.
-                    throw new ArgumentOutOfRangeException("kind");
-            }
-        }
-        finally
-        {
-            if (db != null)
-            {
-                await db.DisposeAsync();
-            }
+            case DocumentOutputKind.Preventivo:
+                {
+                    // SingleAsync throws when no quote has this id. TipoPagamento is loaded
+                    // here, but the quote renderer still tolerates it being null.
+                    Preventivo quote = await db.Preventivi.AsNoTracking().Include(x => x.Righe).Include(x => x.TipoPagamento).Where(x => x.IdPreventivo == id).SingleAsync(cancellationToken);
+                    return RenderQuote(azienda, quote);
+                }
+            case DocumentOutputKind.Ddt:
+                {
+                    Ddt ddt = await db.Ddt.AsNoTracking().Include(x => x.Righe).Where(x => x.IdDdt == id).SingleAsync(cancellationToken);
+                    return RenderDdt(azienda, ddt);
+                }
+            case DocumentOutputKind.Fattura:
+                {
+                    // FatturaOrigine is loaded so a credit note can cite the invoice it
+                    // reverses. Ddt is loaded through the FatturaDdt link so each delivery
+                    // note's number and date are available.
+                    Fattura invoice = await db.Fatture.AsNoTracking().Include(x => x.Righe).Include(x => x.TipoPagamento).Include(x => x.Scadenze).Include(x => x.Ddt).ThenInclude(x => x.Ddt).Include(x => x.FatturaOrigine).Where(x => x.IdFattura == id).SingleAsync(cancellationToken);
+                    return RenderInvoice(azienda, invoice);
+                }
+            case DocumentOutputKind.SituazioneCliente:
+                {
+                    // Statements come from the receivables service rather than this context,
+                    // and archiveId is passed only on this path.
+                    CustomerStatement statement = await _receivables.GetCustomerStatementAsync(id, archiveId, cancellationToken);
+                    return RenderStatement(azienda, statement);
+                }
+            default:
+                // Any kind without a case throws instead of producing an empty page.
+                throw new ArgumentOutOfRangeException(nameof(kind));
         }
     }
 
     private static RenderedDocument RenderQuote(Azienda c, Preventivo d)
     {
         string number = DocumentNumber(d.Numero, d.Data);
-        string[] parts = new string[7]
-        {
-            Header(c, "PREVENTIVO", number, d.Data, d.ClienteSnapshot),
-            "<h2>",
-            H(d.Oggetto),
-            "</h2>",
-            Rows(d.Righe.Select((RigaPreventivo x) => (x.Descrizione, x.Quantita, x.UnitaMisura, x.PrezzoUnitario, x.ScontoPercentuale, x.AliquotaIva, x.Imponibile, x.Imposta, x.Totale))),
-            Totals(d.TotaleImponibile, d.TotaleIva, d.Spese, 0m, d.Arrotondamento, d.TotaleDocumento),
-            null
-        };
-        // The last slot of parts is filled separately. DataValidita is formatted with the current
-        // culture's separators, and a missing payment type prints as an empty string.
-        parts[6] = $"<section><b>Validità:</b> {d.DataValidita:dd/MM/yyyy}<br><b>Pagamento:</b> {H(d.TipoPagamento?.Descrizione)}<br><b>Condizioni:</b> {Nl(d.CondizioniCommerciali)}<br><b>Note:</b> {Nl(d.Note)}</section>";
-        string body = string.Concat(parts);
+        // DataValidita is formatted with the current culture's separators, and a missing payment
+        // type prints as an empty string.
+        string body = Header(c, "PREVENTIVO", number, d.Data, d.ClienteSnapshot) + "<h2>" + H(d.Oggetto) + "</h2>" + Rows(d.Righe.Select(x => (x.Descrizione, x.Quantita, x.UnitaMisura, x.PrezzoUnitario, x.ScontoPercentuale, x.AliquotaIva, x.Imponibile, x.Imposta, x.Totale))) + Totals(d.TotaleImponibile, d.TotaleIva, d.Spese, 0m, d.Arrotondamento, d.TotaleDocumento) + $"<section><b>Validità:</b> {d.DataValidita:dd/MM/yyyy}<br><b>Pagamento:</b> {H(d.TipoPagamento?.Descrizione)}<br><b>Condizioni:</b> {Nl(d.CondizioniCommerciali)}<br><b>Note:</b> {Nl(d.Note)}</section>";
         return new RenderedDocument("Preventivo " + number, "Preventivo_" + Safe(number) + ".pdf", Page(body), d.ClienteSnapshot.Email, DocumentOutputKind.Preventivo, d.IdPreventivo);
     }
 
@@ -107,15 +82,15 @@ public sealed class SqliteDocumentHtmlService : IDocumentHtmlService
         string number = DocumentNumber(d.Numero, d.Data);
         // The delivery note shows prices only as an indicative total. Nullable line values default
         // to zero, and the tax slot is fixed at 0 because the price-less table never shows it.
-        string body = Header(c, "DOCUMENTO DI TRASPORTO", number, d.Data, d.ClienteSnapshot) + $"<section><b>Destinazione:</b> {H(d.IndirizzoDestinazione)}, {H(d.CapDestinazione)} {H(d.ComuneDestinazione)} ({H(d.ProvinciaDestinazione)})<br><b>Causale:</b> {H(d.Causale)}</section>" + Rows(d.Righe.Select((RigaDdt x) => (x.Descrizione, x.Quantita, x.UnitaMisura, x.PrezzoUnitario.GetValueOrDefault(), x.ScontoPercentuale.GetValueOrDefault(), x.AliquotaIva.GetValueOrDefault(), x.TotaleIndicativo.GetValueOrDefault(), 0m, x.TotaleIndicativo.GetValueOrDefault())), prices: false) + $"<section><b>Colli:</b> {d.NumeroColli} &nbsp; <b>Peso:</b> {d.Peso} {H(d.UnitaPeso)} &nbsp; <b>Vettore:</b> {H(d.Vettore)}<br><b>Note:</b> {Nl(d.Note)}</section><div class='signatures'><span>Firma conducente</span><span>Firma destinatario</span></div>";
+        string body = Header(c, "DOCUMENTO DI TRASPORTO", number, d.Data, d.ClienteSnapshot) + $"<section><b>Destinazione:</b> {H(d.IndirizzoDestinazione)}, {H(d.CapDestinazione)} {H(d.ComuneDestinazione)} ({H(d.ProvinciaDestinazione)})<br><b>Causale:</b> {H(d.Causale)}</section>" + Rows(d.Righe.Select(x => (x.Descrizione, x.Quantita, x.UnitaMisura, x.PrezzoUnitario.GetValueOrDefault(), x.ScontoPercentuale.GetValueOrDefault(), x.AliquotaIva.GetValueOrDefault(), x.TotaleIndicativo.GetValueOrDefault(), 0m, x.TotaleIndicativo.GetValueOrDefault())), prices: false) + $"<section><b>Colli:</b> {d.NumeroColli} &nbsp; <b>Peso:</b> {d.Peso} {H(d.UnitaPeso)} &nbsp; <b>Vettore:</b> {H(d.Vettore)}<br><b>Note:</b> {Nl(d.Note)}</section><div class='signatures'><span>Firma conducente</span><span>Firma destinatario</span></div>";
         return new RenderedDocument("DDT " + number, "DDT_" + Safe(number) + ".pdf", Page(body), d.ClienteSnapshot.Email, DocumentOutputKind.Ddt, d.IdDdt);
     }
 
     private static RenderedDocument RenderInvoice(Azienda c, Fattura d)
     {
         bool isCreditNote = d.Tipo == TipoFattura.NotaCredito;
-        string title = ((!isCreditNote) ? "FATTURA" : "NOTA DI CREDITO");
-        string filePrefix = (isCreditNote ? "NotaCredito" : "Fattura");
+        string title = !isCreditNote ? "FATTURA" : "NOTA DI CREDITO";
+        string filePrefix = isCreditNote ? "NotaCredito" : "Fattura";
         string number = DocumentNumber(d.Numero, d.Data);
         // Installments are ordered by NumeroRata, so "Rata 2/3" always follows "Rata 1/3" whatever
         // order they were loaded in.
@@ -133,7 +108,7 @@ public sealed class SqliteDocumentHtmlService : IDocumentHtmlService
 
         // Here TipoPagamento is read without a null check, unlike in the quote renderer, so an
         // invoice must have a payment type.
-        string body = Header(c, title, number, d.Data, d.ClienteSnapshot) + Rows(d.Righe.Select((RigaFattura x) => (x.Descrizione, x.Quantita, x.UnitaMisura, x.PrezzoUnitario, x.ScontoPercentuale, x.AliquotaIva, x.Imponibile, x.Imposta, x.Totale))) + Totals(d.TotaleImponibile, d.TotaleIva, d.Spese, d.Bollo, d.Arrotondamento, d.TotaleDocumento) + $"<section><b>Pagamento:</b> {H(d.TipoPagamento.Descrizione)}<br>{installments}<br><b>Riferimenti:</b> {H(references)}<br><b>IBAN:</b> {H(c.IBAN)}<br><b>Note:</b> {Nl(d.Note)}</section>";
+        string body = Header(c, title, number, d.Data, d.ClienteSnapshot) + Rows(d.Righe.Select(x => (x.Descrizione, x.Quantita, x.UnitaMisura, x.PrezzoUnitario, x.ScontoPercentuale, x.AliquotaIva, x.Imponibile, x.Imposta, x.Totale))) + Totals(d.TotaleImponibile, d.TotaleIva, d.Spese, d.Bollo, d.Arrotondamento, d.TotaleDocumento) + $"<section><b>Pagamento:</b> {H(d.TipoPagamento.Descrizione)}<br>{installments}<br><b>Riferimenti:</b> {H(references)}<br><b>IBAN:</b> {H(c.IBAN)}<br><b>Note:</b> {Nl(d.Note)}</section>";
         return new RenderedDocument((isCreditNote ? "Nota di credito" : "Fattura") + " " + number, filePrefix + "_" + Safe(number) + ".pdf", Page(body), d.ClienteSnapshot.Email, DocumentOutputKind.Fattura, d.IdFattura);
     }
 
@@ -153,7 +128,7 @@ public sealed class SqliteDocumentHtmlService : IDocumentHtmlService
         return new RenderedDocument("Situazione " + s.Cliente, "Situazione_" + Safe(s.Cliente) + ".pdf", Page(body), null, DocumentOutputKind.SituazioneCliente, 0);
     }
 
-    private static string Header(Azienda c, string type, string number, System.DateTime date, ClienteSnapshot customer)
+    private static string Header(Azienda c, string type, string number, DateTime date, ClienteSnapshot customer)
     {
         return CompanyHeader(c) + $"<div class='doc'><h1>{type}</h1><b>N. {H(number)}</b><br>del {date:dd/MM/yyyy}</div><section><b>Cliente</b><br>{H(customer.RagioneSociale)}<br>{H(customer.Indirizzo)}<br>{H(customer.Cap)} {H(customer.Comune)} ({H(customer.Provincia)})<br>P.IVA {H(customer.PartitaIva)} &nbsp; CF {H(customer.CodiceFiscale)}</section>";
     }
@@ -168,15 +143,14 @@ public sealed class SqliteDocumentHtmlService : IDocumentHtmlService
     private static string Rows(IEnumerable<(string Description, decimal Qty, string UoM, decimal Price, decimal Discount, decimal Vat, decimal Taxable, decimal Tax, decimal Total)> items, bool prices = true)
     {
         StringBuilder stringBuilder = new StringBuilder();
-        foreach (var item in items)
+        foreach (var row in items)
         {
-            var row = item;
             // With prices off, only Total is printed, under the "Totale indicativo" header. The
             // header and row builders must stay in step, otherwise columns shift.
             stringBuilder.Append($"<tr><td>{H(row.Description)}</td><td>{row.Qty:N2}</td><td>{H(row.UoM)}</td>" + (prices ? $"<td>{Money(row.Price)}</td><td>{row.Discount:N2}%</td><td>{row.Vat:N2}%</td><td>{Money(row.Taxable)}</td><td>{Money(row.Total)}</td>" : $"<td>{Money(row.Total)}</td>") + "</tr>");
         }
 
-        string headerCells = (prices ? "<th>Descrizione</th><th>Q.tà</th><th>UM</th><th>Prezzo</th><th>Sc.</th><th>IVA</th><th>Imponibile</th><th>Totale</th>" : "<th>Descrizione</th><th>Q.tà</th><th>UM</th><th>Totale indicativo</th>");
+        string headerCells = prices ? "<th>Descrizione</th><th>Q.tà</th><th>UM</th><th>Prezzo</th><th>Sc.</th><th>IVA</th><th>Imponibile</th><th>Totale</th>" : "<th>Descrizione</th><th>Q.tà</th><th>UM</th><th>Totale indicativo</th>";
         return $"<table><thead><tr>{headerCells}</tr></thead><tbody>{stringBuilder}</tbody></table>";
     }
 
@@ -212,7 +186,7 @@ public sealed class SqliteDocumentHtmlService : IDocumentHtmlService
         return x.ToString("N2", CultureInfo.GetCultureInfo("it-IT")) + " €";
     }
 
-    private static string DocumentNumber(int? n, System.DateTime d)
+    private static string DocumentNumber(int? n, DateTime d)
     {
         // A document without a number is a draft labelled by its date, e.g. 5 March 2025 gives
         // "BOZZA-20250305".
@@ -223,6 +197,6 @@ public sealed class SqliteDocumentHtmlService : IDocumentHtmlService
     {
         // Characters invalid in a file name on the current platform become '_', e.g. "A/B" gives
         // "A_B" on both Windows and Unix.
-        return new string(x.Select((char c) => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c).ToArray());
+        return new string(x.Select(c => Path.GetInvalidFileNameChars().Contains(c) ? '_' : c).ToArray());
     }
 }
