@@ -40,8 +40,7 @@ public sealed class SqliteQuoteService : IQuoteService
 
         if (state.HasValue)
         {
-            // The state is compared as its integer value on both sides.
-            query = query.Where(x => (int)x.Stato == (int)state.Value);
+            query = query.Where(x => x.Stato == state.Value);
         }
 
         if (!string.IsNullOrWhiteSpace(search))
