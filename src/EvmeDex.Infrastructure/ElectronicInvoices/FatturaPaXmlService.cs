@@ -30,20 +30,20 @@ public sealed class FatturaPaXmlService(IDbContextFactory<EvmeDexDbContext> fact
         XNamespace ds = "http://www.w3.org/2000/09/xmldsig#";
         XNamespace xsi = "http://www.w3.org/2001/XMLSchema-instance";
         var trasmittente = new XElement("DatiTrasmissione",
-            new XElement("IdTrasmittente", new XElement("IdPaese", company.CodiceNazione), new XElement("IdCodice", Digits(company.PartitaIVA))),
+            new XElement("IdTrasmittente", new XElement("IdPaese", company.CodiceNazione), new XElement("IdCodice", LettersAndDigits(company.PartitaIVA))),
             new XElement("ProgressivoInvio", invoice.IdFattura.ToString("D5", CultureInfo.InvariantCulture)),
             new XElement("FormatoTrasmissione", "FPR12"),
             new XElement("CodiceDestinatario", string.IsNullOrWhiteSpace(invoice.ClienteSnapshot.CodiceDestinatario) ? "0000000" : invoice.ClienteSnapshot.CodiceDestinatario),
             string.IsNullOrWhiteSpace(invoice.ClienteSnapshot.Pec) ? null : new XElement("PECDestinatario", invoice.ClienteSnapshot.Pec));
         var cedente = new XElement("CedentePrestatore",
-            new XElement("DatiAnagrafici", new XElement("IdFiscaleIVA", new XElement("IdPaese", company.CodiceNazione), new XElement("IdCodice", Digits(company.PartitaIVA))),
+            new XElement("DatiAnagrafici", new XElement("IdFiscaleIVA", new XElement("IdPaese", company.CodiceNazione), new XElement("IdCodice", LettersAndDigits(company.PartitaIVA))),
                 new XElement("CodiceFiscale", company.CodiceFiscale),
                 new XElement("Anagrafica", new XElement("Denominazione", company.RagioneSociale)),
                 new XElement("RegimeFiscale", company.RegimeFiscale)),
             new XElement("Sede", new XElement("Indirizzo", company.Indirizzo), new XElement("CAP", company.CAP), new XElement("Comune", company.Comune),
                 new XElement("Provincia", company.Provincia), new XElement("Nazione", company.CodiceNazione)));
         var cliente = new XElement("DatiAnagrafici",
-            !string.IsNullOrWhiteSpace(invoice.ClienteSnapshot.PartitaIva) ? new XElement("IdFiscaleIVA", new XElement("IdPaese", Country(invoice.ClienteSnapshot.Nazione)), new XElement("IdCodice", Digits(invoice.ClienteSnapshot.PartitaIva))) : null,
+            !string.IsNullOrWhiteSpace(invoice.ClienteSnapshot.PartitaIva) ? new XElement("IdFiscaleIVA", new XElement("IdPaese", Country(invoice.ClienteSnapshot.Nazione)), new XElement("IdCodice", LettersAndDigits(invoice.ClienteSnapshot.PartitaIva))) : null,
             string.IsNullOrWhiteSpace(invoice.ClienteSnapshot.CodiceFiscale) ? null : new XElement("CodiceFiscale", invoice.ClienteSnapshot.CodiceFiscale),
             new XElement("Anagrafica", new XElement("Denominazione", invoice.ClienteSnapshot.RagioneSociale)));
         var committente = new XElement("CessionarioCommittente", cliente,
@@ -130,7 +130,7 @@ public sealed class FatturaPaXmlService(IDbContextFactory<EvmeDexDbContext> fact
     /// <summary>
     /// Keeps letters and digits only, e.g. "IT 012-345" gives "IT012345".
     /// </summary>
-    private static string Digits(string value) => new(value.Where(char.IsLetterOrDigit).ToArray());
+    private static string LettersAndDigits(string value) => new(value.Where(char.IsLetterOrDigit).ToArray());
     /// <summary>
     /// Anything other than a two-letter code falls back to "IT", e.g. "de" gives "DE" and "ITA"
     /// gives "IT".

@@ -56,8 +56,8 @@ internal sealed class FatturaConfiguration : IEntityTypeConfiguration<Fattura>
             .HasColumnType("INTEGER")
             .HasConversion<long>(SqliteDecimalConverters.Scale3);
 
-        // These five are shadow properties addressed by name, so they have no lambda; renaming any
-        // of them needs the string changed here as well.
+        // These five properties of Fattura are addressed by name, so renaming any of them needs the
+        // string changed here as well.
         foreach (var propName in new[] { "TotaleLordo", "TotaleSconti", "Spese", "Bollo", "Arrotondamento" })
         {
             builder.Property<decimal>(propName)

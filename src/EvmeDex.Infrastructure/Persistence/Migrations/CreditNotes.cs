@@ -137,7 +137,6 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                     b.Property<bool>("Predefinita")
                         .HasColumnType("INTEGER");
 
-                    // No existing comment here; nothing to add.
                     b.HasKey("IdAliquotaIva");
 
                     // Codice is unique across all VAT rates. Inserting a second rate with an
@@ -733,7 +732,6 @@ namespace EvmeDex.Infrastructure.Persistence.Migrations
                     b.Property<bool>("XmlGenerato")
                         .HasColumnType("INTEGER");
 
-                    // No existing comment here; nothing to add.
                     b.HasKey("IdFattura")
                         .HasName("PK_TbFatture");
 
