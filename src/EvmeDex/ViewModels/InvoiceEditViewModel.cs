@@ -86,7 +86,7 @@ public sealed class InvoiceEditViewModel : ObservableObject
     /// Lookup lists are filled before the model so the contact and rates can be resolved against
     /// them.
     /// </summary>
-    public async Task InitializeAsync(int archive, int? id)
+    public async Task InitializeAsync(int archiveId, int? id)
     {
         foreach (var item in await contacts.SearchAsync()) Contacts.Add(item);
         foreach (var item in await payments.GetAllAsync()) PaymentTypes.Add(item);
@@ -96,7 +96,7 @@ public sealed class InvoiceEditViewModel : ObservableObject
         Model = id is null
             ? new InvoiceEditDto
             {
-                IdArchivio = archive,
+                IdArchivio = archiveId,
                 IdTipoPagamento = PaymentTypes.FirstOrDefault(x => x.Predefinito)?.IdTipoPagamento ?? 0
             }
             : await service.GetAsync(id.Value) ?? throw new InvalidOperationException("Fattura non trovata.");

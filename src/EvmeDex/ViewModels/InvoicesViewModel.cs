@@ -14,7 +14,7 @@ public sealed class InvoicesViewModel : ObservableObject
     private readonly IUserDialogService dialogs;
     private readonly IDocumentPreviewService preview;
     private readonly IInvoiceXmlExportService xml;
-    private int archive;
+    private int archiveId;
     private InvoiceListItem? selected;
     private string search = string.Empty;
     private string status = string.Empty;
@@ -29,7 +29,7 @@ public sealed class InvoicesViewModel : ObservableObject
         this.service = service; this.editor = editor; this.dialogs = dialogs; this.preview = preview; this.xml = xml;
         RefreshCommand = new(RefreshAsync, null, ShowError);
         // New invoices need a chosen archive, as the editor is opened for archive.
-        NewCommand = new(() => EditAsync(null), () => archive > 0, ShowError);
+        NewCommand = new(() => EditAsync(null), () => archiveId > 0, ShowError);
         // Only ordinary drafts are editable or issuable; issued documents and credit notes are
         // read-only here.
         EditCommand = new(() => EditAsync(Selected?.IdFattura), () => Selected is { Stato: StatoFattura.Bozza, Tipo: TipoFattura.Fattura }, ShowError);
@@ -64,24 +64,24 @@ public sealed class InvoicesViewModel : ObservableObject
     public AsyncRelayCommand PreviewCommand { get; }
     public AsyncRelayCommand XmlCommand { get; }
 
-    public async Task SetArchiveAsync(int id)
+    public async Task SetArchiveAsync(int archiveId)
     {
-        // NewCommand depends only on archive, so it is the one command re-evaluated here.
-        archive = id; NewCommand.NotifyCanExecuteChanged(); await RefreshAsync();
+        // NewCommand depends only on the archive, so it is the one command re-evaluated here.
+        this.archiveId = archiveId; NewCommand.NotifyCanExecuteChanged(); await RefreshAsync();
     }
 
     private async Task RefreshAsync()
     {
         // Before an archive is set there is nothing to search, so the list stays as it is.
-        if (archive <= 0) return;
-        var data = await service.SearchAsync(archive, SearchText);
+        if (archiveId <= 0) return;
+        var data = await service.SearchAsync(archiveId, SearchText);
         Items.Clear(); foreach (var item in data) Items.Add(item);
         // Clearing the selection also refreshes every command's enabled state through the Selected
         // setter.
         Selected = null; StatusMessage = $"{data.Count} documenti";
     }
 
-    private async Task EditAsync(int? id) { if (await editor.EditAsync(archive, id)) await RefreshAsync(); }
+    private async Task EditAsync(int? id) { if (await editor.EditAsync(archiveId, id)) await RefreshAsync(); }
 
     private async Task IssueAsync()
     {

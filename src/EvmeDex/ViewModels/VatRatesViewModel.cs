@@ -23,7 +23,7 @@ public sealed class VatRatesViewModel:ObservableObject
  /// Reloading after the save moves the selection to the first rate in the list, not to the one just
  /// saved.
  /// </summary>
- private async Task Save(){if(Selected==null)return;var saved=await service.SaveAsync(Selected);Selected=saved;await InitializeAsync();}
+ private async Task Save(){if(Selected==null)return;Selected=await service.SaveAsync(Selected);await InitializeAsync();}
  /// <summary>
  /// A false result is reported as the rate being in use and deactivated rather than removed; the
  /// list is reloaded either way.

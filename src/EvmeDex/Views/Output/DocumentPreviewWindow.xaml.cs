@@ -38,9 +38,9 @@ namespace EvmeDex.Views.Output
                 await Browser.EnsureCoreWebView2Async();
                 // NavigateToString refuses pages above 2 MB, which an embedded logo can reach, so the
                 // page is shown from a file in the temporary folder that the e-mail's PDF uses.
-                var html = Path.Combine(TempFolder(), Path.ChangeExtension(_document.SuggestedFileName, ".html"));
-                await File.WriteAllTextAsync(html, _document.Html);
-                Browser.CoreWebView2.Navigate(new Uri(html).AbsoluteUri);
+                var htmlPath = Path.Combine(TempFolder(), Path.ChangeExtension(_document.SuggestedFileName, ".html"));
+                await File.WriteAllTextAsync(htmlPath, _document.Html);
+                Browser.CoreWebView2.Navigate(new Uri(htmlPath).AbsoluteUri);
             }
             catch (Exception exception)
             {
@@ -88,10 +88,10 @@ namespace EvmeDex.Views.Output
         {
             try
             {
-                var pdf = Path.Combine(TempFolder(), _document.SuggestedFileName);
-                await WritePdfAsync(pdf);
+                var pdfPath = Path.Combine(TempFolder(), _document.SuggestedFileName);
+                await WritePdfAsync(pdfPath);
                 var viewModel = _createEmail();
-                viewModel.Initialize(_document, pdf);
+                viewModel.Initialize(_document, pdfPath);
                 new EmailComposeWindow(viewModel) { Owner = this }.ShowDialog();
             }
             catch (Exception exception)
