@@ -72,7 +72,7 @@ public sealed class OutputTests
         var credit = XDocument.Load(await xml.GenerateAsync(creditId, Path.Combine(dir, "nc.xml"))).Root!;
 
         string V(XElement root, string name) => root.Descendants(name).First().Value;
-        Assert.Equal(("FatturaElettronica", "FPR12", "01234567890", "RF01"), (root: invoice.Name.LocalName, invoice.Attribute("versione")!.Value, V(invoice, "IdCodice"), V(invoice, "RegimeFiscale")));
+        Assert.Equal(("FatturaElettronica", "FPR12", "01234567890", "RF01"), (invoice.Name.LocalName, invoice.Attribute("versione")!.Value, V(invoice, "IdCodice"), V(invoice, "RegimeFiscale")));
         Assert.Equal(("TD01", "1", "1043.10", "TP01", 2), (V(invoice, "TipoDocumento"), V(invoice, "Numero"), V(invoice, "ImportoTotaleDocumento"), V(invoice, "CondizioniPagamento"), invoice.Descendants("DettaglioPagamento").Count()));
         Assert.Equal(("2.00", "500.00", "855.00", "188.10"), (V(invoice, "Quantita"), V(invoice, "PrezzoUnitario"), V(invoice, "PrezzoTotale"), V(invoice, "Imposta")));
         Assert.Equal(["SC 10.00", "SC 5.00"], invoice.Descendants("ScontoMaggiorazione").Select(x => V(x, "Tipo") + " " + V(x, "Percentuale")));
